@@ -1,0 +1,39 @@
+using System;
+using TouchScript.Gestures;
+using TouchScript.Gestures.Simple;
+using UnityEngine;
+
+/// <summary>
+/// Detaches this object from its parent when a pan starts so it moves freely.
+/// </summary>
+public class DragUpdateBlock : MonoBehaviour
+{
+	protected BlockManager blocks;
+
+	private void Awake()
+	{
+		this.blocks = Camera.main.GetComponentInChildren<BlockManager>();
+	}
+
+	private void OnEnable()
+	{
+		base.GetComponent<SimplePanGesture>().StateChanged += new EventHandler<GestureStateChangeEventArgs>(this.flickedHandler);
+	}
+
+	private void OnDisable()
+	{
+		// Unsubscribing with a new delegate works because delegates to the same method on the same
+		// object compare equal.
+		base.GetComponent<SimplePanGesture>().StateChanged -= new EventHandler<GestureStateChangeEventArgs>(this.flickedHandler);
+	}
+
+	private void flickedHandler(object sender, EventArgs e)
+	{
+		SimplePanGesture gesture = base.GetComponent<SimplePanGesture>();
+		if (gesture.State == Gesture.GestureState.Began && base.transform.parent != null)
+		{
+			// Moves up one level, to the grandparent, not to the root.
+			base.transform.parent = base.transform.parent.parent;
+		}
+	}
+}
