@@ -47,7 +47,7 @@ public class SeasonSwitch : MonoBehaviour {
 										seasonEffect [(int)lastSeason].switchGameObject.SetActive (false);
 										// Characters held by the outgoing object's
 										// CharacterInteraction children are released.
-										CharacterInteraction[] childInteraction = seasonEffect [(int)lastSeason].switchGameObject.transform.GetComponentsInChildren<CharacterInteraction> ();
+										CharacterInteraction[] childInteraction = seasonEffect [(int)lastSeason].switchGameObject.transform.GetComponentsInChildren<CharacterInteraction> (true);
 					if(childInteraction != null)
 					{
 						for(int i = 0; i < childInteraction.Length; i ++)

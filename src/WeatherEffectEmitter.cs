@@ -81,7 +81,7 @@ public class WeatherEffectEmitter : Touchable {
 		StopAllCoroutines();
 		
 		if(isFxEnable){
-			ItsRainingMen();
+			StartCoroutine(ItsRainingMen());
 			if(toEnable!=null){
 				toEnable.SetActive(true);
 			}
