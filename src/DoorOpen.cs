@@ -20,8 +20,7 @@ public class DoorOpen : Touchable
 		LockDoor = false;
 		if (!IsOpen)
 		{
-			// Calling the iterator without StartCoroutine runs none of its body.
-			Close();
+			StartCoroutine(Close());
 		}
 	}
 

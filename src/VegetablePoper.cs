@@ -88,10 +88,10 @@ public class VegetablePoper : Rangement {
 	/// </summary>
 	public void ReciveWater(bool isFromRain=false){
 		isPlayerHere=true;
-		// Any watering cancels a pending growth timer, including the dry-growth wait in
-		// WaitForGrowing.
-		StopAllCoroutines();
 		if(isGrowing && !isVegetableHere){
+			// A watering that starts growth cancels the dry-growth wait in WaitForGrowing; the
+			// repeats from FixedUpdate leave the pending pop alone.
+			StopAllCoroutines();
 			if(!isFromRain){
 				StartCoroutine(PopVegetable());
 			}else{

@@ -1,6 +1,7 @@
 // Stand-in for the Unity 4 engine (UnityEngine), so the game's scripts run outside Unity: 2D physics
 // without forces or gravity. Each fixed step, overlapping collider bounds (one side with a
-// Rigidbody2D) give the trigger and collision messages; raycasts test the same bounds.
+// Rigidbody2D that is not kinematic) give the trigger and collision messages; raycasts test the
+// same bounds.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -125,6 +126,12 @@ namespace UnityEngine
 			return Math.Abs(a.center.x - b.center.x) < a.extents.x + b.extents.x && Math.Abs(a.center.y - b.center.y) < a.extents.y + b.extents.y;
 		}
 		static bool Alive(Collider2D c) { return c != null && c.enabled && c.gameObject.live; }
+		/// <summary>As Box2D in Unity: two bodies, one of them not kinematic (none against static).</summary>
+		static bool Moving(Collider2D a, Collider2D b)
+		{
+			Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+			return ra != rb && ((ra != null && !ra.isKinematic) || (rb != null && !rb.isKinematic));
+		}
 
 		/// <summary>One fixed step: Enter, Stay and Exit messages for the pairs that overlap.</summary>
 		internal static void Simulate()
@@ -135,13 +142,11 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider2D a = all[i], b = all[j];
-					if (a.gameObject == b.gameObject) continue;
-					Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					if ((ra == null && rb == null) || ra == rb) continue;
+					if (a.gameObject == b.gameObject || !Moving(a, b)) continue;
 					if (Overlap(a.bounds, b.bounds)) now.Add(new KeyValuePair<Collider2D, Collider2D>(a, b));
 				}
 			foreach (var p in pairs.ToArray())
-				if (!Alive(p.Key) || !Alive(p.Value)) pairs.Remove(p);
+				if (!Alive(p.Key) || !Alive(p.Value) || !Moving(p.Key, p.Value)) pairs.Remove(p);
 				else if (!now.Contains(p))
 				{
 					pairs.Remove(p);
