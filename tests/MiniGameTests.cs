@@ -70,7 +70,7 @@ public class MiniGameTests
 
 	static GameObject[] Objects(int n, string name, bool active = false)
 	{
-		return Enumerable.Range(0, n).Select(i => { GameObject go = Scene.Make(name + i, null); go.SetActive(active); return go; }).ToArray();
+		return Enumerable.Range(0, n).Select(i => One(name + i, active)).ToArray();
 	}
 
 	static GameObject One(string name, bool active = false)
