@@ -8,13 +8,13 @@ using Xunit;
 
 public static class Scene
 {
-	/// <summary>An empty scene with the main camera at (0, 0, -10), size 5.</summary>
+	/// <summary>An empty scene with the main camera at (0, 0, -20), size 5 (the depths ZOrder gives run to -11).</summary>
 	public static Camera New()
 	{
 		Host.NewScene();
 		GameObject cam = Make("Main Camera", null, typeof(Camera));
 		cam.tag = "MainCamera";
-		cam.transform.position = new Vector3(0, 0, -10);
+		cam.transform.position = new Vector3(0, 0, -20);
 		cam.SetActive(true);
 		return cam.GetComponent<Camera>();
 	}
