@@ -206,8 +206,8 @@ public class OrderMe : MonoBehaviour {
         }
         else if (gameObject.layer == charInside)
         {
-            newLayerId = charOutside;
-            pLayer = "CharacterOutside";
+            newLayerId = charInside;
+            pLayer = "CharacterInside";
         }
         else if (gameObject.layer == charOutside)
         {
