@@ -17,6 +17,7 @@ public class DoorOpen : Touchable
 
 	private void Start()
 	{
+		SetHouseOpen();
 		LockDoor = false;
 		if (!IsOpen)
 		{
@@ -42,6 +43,7 @@ public class DoorOpen : Touchable
 			}
 		}
 		IsOpen = true;
+		SetHouseOpen();
 		LockDoor = false;
 	}
 
@@ -57,6 +59,7 @@ public class DoorOpen : Touchable
 			}
 		}
 		IsOpen = false;
+		SetHouseOpen();
 		LockDoor = false;
 	}
 
@@ -74,7 +77,19 @@ public class DoorOpen : Touchable
 			}
 		}
 		IsOpen = false;
+		SetHouseOpen();
 		LockDoor = false;
+	}
+
+	/// <summary>
+	/// The house of this door (its detector is found from the parent down, like ChangeLight's)
+	/// lets characters and objects in only while the door is open.
+	/// </summary>
+	private void SetHouseOpen()
+	{
+		inside_outsideDetector detector = transform.parent != null ? transform.parent.GetComponentInChildren<inside_outsideDetector>() : null;
+		if (detector != null)
+			detector.HouseOpen = IsOpen;
 	}
 
 	public override void OnTouch()
