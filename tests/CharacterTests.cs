@@ -441,7 +441,7 @@ public class CharacterTests
 		door.transform.position = V(0, 3);
 		house.transform.position = V(4, 0);
 		house.SetActive(true);
-		Host.Step();
+		Host.RunSeconds(0.2f);
 		ball.transform.position = V(4, 1);
 		Host.Run(2);
 		Assert.Equal(9, ball.layer);
