@@ -62,6 +62,7 @@ namespace UnityEngine
 				foreach (Type need in new[] { r.m_Type0, r.m_Type1 })
 					if (need != null && GetComponent(need) == null) AddComponent(need);
 			Component c = (Component)Activator.CreateInstance(type, true);
+			Cloner.InitFields(c);
 			c.m_GameObject = this;
 			components.Add(c);
 			if (live) World.Awaken(c);

@@ -142,6 +142,22 @@ namespace UnityEngine
 			return t.IsDefined(typeof(SerializableAttribute), false) && !typeof(IEnumerable).IsAssignableFrom(t);
 		}
 
+		/// <summary>
+		/// What Unity's serializer gives a new component: empty strings, arrays and lists, and
+		/// serializable classes, where the script leaves its fields null.
+		/// </summary>
+		internal static void InitFields(object target)
+		{
+			foreach (FieldInfo f in SerializedFields(target.GetType()))
+			{
+				Type t = f.FieldType;
+				if (f.GetValue(target) != null || typeof(Object).IsAssignableFrom(t) || t.IsValueType) continue;
+				object v = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t, true);
+				f.SetValue(target, v);
+				if (!(v is string) && !(v is IEnumerable)) InitFields(v);
+			}
+		}
+
 		static void CopyFields(object src, object dst, Dictionary<object, object> map)
 		{
 			foreach (FieldInfo f in SerializedFields(src.GetType()))
