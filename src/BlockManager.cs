@@ -261,6 +261,7 @@ public class BlockManager : MonoBehaviour
             if (mCurrentMin < mPreviousMin)
             {
                 index = pMin;
+                currentHouse = mInstancesSpawner[pMin];
                 mPreviousMin = mCurrentMin;
             }
             pMin = looping(pMin + 1, mInstancesSpawner.Count);
