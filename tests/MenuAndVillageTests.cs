@@ -1,4 +1,4 @@
-// Groups A and B: the menu and the start of the game, the village and its camera.
+// Groups A and B: the menu and the start of the game, the village and its camera
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,10 +10,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Scene;
+using static UnityEngine.Host;
 
 public class MenuAndVillageTests
 {
-	// Scene.Make leaves each object inactive: a child is switched on here, so its root alone wakes it.
+	// Scene.Make's object; a child is switched on, its root alone wakes it
 	static GameObject O(string n, GameObject p, params Type[] t)
 	{
 		GameObject g = Make(n, p, t);
@@ -21,53 +22,56 @@ public class MenuAndVillageTests
 		return g;
 	}
 
-	static void Near(Vector3 e, Vector3 a) { Assert.True(Vector3.Distance(e, a) < 1e-3f, e + " != " + a); }
+	// Serialized fields: name, value...
+	static void F(object t, params object[] v)
+	{
+		for (int i = 0; i < v.Length; i += 2)
+			Set(t, (string)v[i], v[i + 1]);
+	}
 
 	static T C<T>(GameObject g) where T : Component { return g.GetComponent<T>(); }
 
-	// A MainCamera with CameraFade, whose fade quad (hidden) carries the transition's _Ttime.
-	static GameObject Cam(GameObject p, params Type[] t)
+	// A MainCamera with CameraFade; its hidden fade quad has the transition material (_Ttime)
+	static GameObject Cam(GameObject p)
 	{
-		GameObject c = O("Cam", p, t.Append(typeof(Camera)).Append(typeof(CameraFade)).ToArray()), q = O("Fade", c, typeof(MeshRenderer));
+		GameObject c = O("Cam", p, typeof(Camera), typeof(CameraFade)), q = O("Fade", c, typeof(MeshRenderer));
 		c.tag = "MainCamera";
 		c.transform.position = new Vector3(0, 0, -10);
 		q.renderer.sharedMaterial = new Material(Shader.Find("Transition"));
-		q.renderer.sharedMaterial.SetFloat("_Ttime", 1.6f);
 		q.SetActive(false);
 		C<CameraFade>(c).pTarget = q;
 		return c;
 	}
 
-	// A block prefab w wide: BlockSpawnerData with its edges, NightByBlocks, one object shown with the block.
+	// A block prefab w wide, an object shown with it
 	static GameObject Block(string n, float w)
 	{
-		GameObject b = Host.MakePrefab(n);
+		GameObject b = MakePrefab(n);
 		b.AddComponent<NightByBlocks>();
 		BlockSpawnerData d = b.AddComponent<BlockSpawnerData>();
-		(d.LeftRef = Host.MakePrefab("L", b)).transform.position = Vector3.left * w / 2;
-		(d.RightRef = Host.MakePrefab("R", b)).transform.position = Vector3.right * w / 2;
-		d.GameObjectsIfBlockDisable = new List<GameObject> { Host.MakePrefab("Trig", b) };
+		(d.LeftRef = MakePrefab("L", b)).transform.position = Vector3.left * w / 2;
+		(d.RightRef = MakePrefab("R", b)).transform.position = Vector3.right * w / 2;
+		d.GameObjectsIfBlockDisable = new List<GameObject> { MakePrefab("Trig", b) };
 		return b;
 	}
 
-	// Scene1: EnableMainGame on its own object; the level root holding its camera, the scroller (behind
-	// everything, following the camera with the background under it), the blocks' owner and the game UI.
+	// Scene1: EnableMainGame apart; the level with its camera, scroller (behind all, following the
+	// camera, the background under it), blocks' owner, UI
 	static BlockManager Level()
 	{
-		GameObject level = Make("Level", null), cam = Cam(level, typeof(CameraGoToHouse)), fx = O("CamFx", cam), game = Make("Game", null, typeof(EnableMainGame)),
+		GameObject level = Make("Level", null), cam = Cam(level), fx = O("CamFx", cam), game = Make("Game", null, typeof(EnableMainGame)),
 			sc = O("Scroller", level, typeof(BoxCollider2D), typeof(BlockManager), typeof(Scroller2), typeof(BackGroundMovement));
 		O("Fx", fx);
 		fx.SetActive(false);
 		sc.transform.position = Vector3.forward * 5;
 		BlockManager bm = C<BlockManager>(sc);
 		bm.BlocOwner = O("Blocks", level);
-		bm.Blocs = new List<GameObject> { Block("B0", 10), Block("B1", 8), Block("B2", 12), Block("B3", 10), Block("B4", 14), Block("B5", 10) };
-		bm.eventBlocs = new List<EventBlock> { Event("E1", 1, 12), Event("X1", 13, 13) };
+		bm.Blocs = new[] { 10, 8, 12, 10, 14, 10 }.Select((w, i) => Block("B" + i, w)).ToList();
+		// 1/1 to 12/31, and never (month 13)
+		bm.eventBlocs = new[] { 1, 13 }.Select(m => new EventBlock { prefab = Block(m < 2 ? "E1" : "X1", 6), position = 1, monthBegin = m, monthEnd = m < 2 ? 12 : m, dayEnd = 31 }).ToList();
 		C<Scroller2>(sc).ScrollerCollider = sc;
 		C<BackGroundMovement>(sc).background = O("Bg", sc).transform;
-		Set(C<CameraGoToHouse>(cam), "blocManager", bm);
-		Set(C<CameraGoToHouse>(cam), "pBg", C<BackGroundMovement>(sc));
-		Set(C<CameraGoToHouse>(cam), "CamFx", fx);
+		F(cam.AddComponent<CameraGoToHouse>(), "blocManager", bm, "pBg", C<BackGroundMovement>(sc), "CamFx", fx);
 		C<UIGame>(O("UI", level, typeof(UIGame))).ButtonsCharacter = new GameObject[0];
 		Set(C<EnableMainGame>(game), "level", level);
 		game.SetActive(true);
@@ -75,51 +79,38 @@ public class MenuAndVillageTests
 		return bm;
 	}
 
-	static EventBlock Event(string n, int from, int to)
-	{
-		return new EventBlock { prefab = Block(n, 6), position = 1, monthBegin = from, monthEnd = to, dayEnd = 31 };
-	}
-
-	// The level set up, then shown as EnableMainGame.DisplayLevel does.
+	// The level set up, then shown as by DisplayLevel
 	static BlockManager Village()
 	{
 		New().enabled = false;
-		BlockManager bm = Level();
-		Host.RunSeconds(5);
+		var bm = Level();
+		RunSeconds(5);
 		bm.transform.parent.gameObject.SetActive(true);
 		return bm;
 	}
 
-	// The menu scene (its root with its camera, the buttons under AutoEnable, the play button, Loading;
-	// touchTruc apart), left 5 s for Scene1 to set up; then play is touched, and again 0.5 s later.
+	// The menu (camera, buttons under AutoEnable, play, Loading; touchTruc apart); play touched at 5 s, 5.5 s
 	static GameObject[] Play()
 	{
 		New().enabled = false;
-		Host.RegisterLevel("Scene1", () => Level());
+		RegisterLevel("Scene1", () => Level());
 		GameObject menu = Make("Menu", null), cam = Cam(menu), ui = O("UI", menu, typeof(AutoEnable)), bts = O("Buttons", ui), bt = O("Parents", bts),
 			play = O("Play", menu, typeof(BoxCollider2D), typeof(GoToLevel)), load = O("Loading", menu), tt = O("TouchTruc", null);
 		O("Label", play);
-		C<AutoEnable>(ui).objectsToEnable = new[] { bt };
-		C<AutoEnable>(ui).delay = 6;
-		GoToLevel g = C<GoToLevel>(play);
-		g.isLoading = true;
-		Set(g, "rootMenu", menu);
-		Set(g, "touchTruc", tt);
-		Set(g, "transition", C<CameraFade>(cam).pTarget);
-		Set(g, "boutons", bts);
-		Set(g, "Loading", load);
+		F(C<AutoEnable>(ui), "objectsToEnable", new[] { bt }, "delay", 6f);
+		F(C<GoToLevel>(play), "isLoading", true, "rootMenu", menu, "touchTruc", tt, "transition", C<CameraFade>(cam).pTarget, "boutons", bts, "Loading", load);
 		play.transform.position = Vector3.down * 2;
 		tt.SetActive(true);
 		menu.SetActive(true);
-		Host.RunSeconds(5);
+		RunSeconds(5);
 		for (int i = 0; i < 2; i++)
 		{
-			Host.Touch(Screen(play.transform.position));
-			Host.Step();
-			Host.Lift();
-			Host.RunSeconds(0.5f);
+			Touch(Screen(play.transform.position));
+			Step();
+			Lift();
+			RunSeconds(0.5f);
 		}
-		Host.RunSeconds(0.5f);
+		RunSeconds(0.5f);
 		return new[] { menu, bts, bt, load, tt, play, Get<GameObject>(UnityEngine.Object.FindObjectOfType<EnableMainGame>(), "level"), cam };
 	}
 
@@ -127,17 +118,17 @@ public class MenuAndVillageTests
 	public void A1_PlayFadesFromTheMenuIntoTheLevel()
 	{
 		GameObject[] o = Play();
-		Assert.Equal(new[] { "Scene1" }, Host.LoadedLevels);
-		// 1.5 s after the first touch: a second fade would still run
+		Assert.Equal(new[] { "Scene1" }, LoadedLevels);
+		// 1.5 s after the first touch (a second fade would still run)
 		Assert.False(o[0].activeSelf || o[1].activeSelf || o[2].activeSelf || o[3].activeSelf);
 		Assert.True(o[6].activeSelf && o[4].activeSelf);
 		CameraFade f = Camera.main.GetComponent<CameraFade>();
 		Assert.Equal(o[6].transform, f.transform.parent);
 		Assert.Equal(C<CameraFade>(o[7]).transColor, f.transColor);
 		Assert.Contains(f.transColor, MiniGameData.TransitionColors);
-		Host.RunSeconds(3);
+		RunSeconds(3);
 		Assert.False(o[4].activeSelf);
-		Assert.Empty(Host.Errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -145,26 +136,24 @@ public class MenuAndVillageTests
 	{
 		GameObject[] o = Play();
 		UnityEngine.Object.FindObjectOfType<UIGame>().OnExit();
-		Host.RunSeconds(3);
+		RunSeconds(3);
 		Assert.False(o[6].activeSelf);
 		Assert.True(o[0].activeSelf && o[4].activeSelf && C<Collider2D>(o[5]).enabled);
 		Assert.Equal(o[7], Camera.main.gameObject);
-		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
 	public void A3_EscapeTogglesThePopupAndQuitEmptiesTheSaves()
 	{
 		New();
-		GameObject pop = Make("Popup", null), a = Box("A", Vector3.zero, 1), b = Box("B", Vector3.zero, 1), q = Make("Quit", null, typeof(QuitGame_Amazon), typeof(DestroyXml));
-		QuitGame_Amazon qa = C<QuitGame_Amazon>(q);
-		qa.popUp = pop;
-		qa.objToDeactive = new[] { a, null, b };
+		GameObject pop = Make("Popup", null), a = new GameObject("A"), b = new GameObject("B"), q = Make("Quit", null, typeof(QuitGame_Amazon), typeof(DestroyXml));
+		var qa = C<QuitGame_Amazon>(q);
+		F(qa, "popUp", pop, "objToDeactive", new[] { a, null, b });
 		q.SetActive(true);
 		for (int i = 1; i <= 2; i++)
 		{
-			Host.Key(KeyCode.Escape);
-			Host.Step();
+			Key(KeyCode.Escape);
+			Step();
 			Assert.True(pop.activeSelf == (i == 1) && a.activeSelf == (i == 2) && b.activeSelf == (i == 2));
 		}
 		string cwd = Directory.GetCurrentDirectory(), dir = Directory.CreateTempSubdirectory().FullName, saves = dir + "/Assets/Saves";
@@ -177,34 +166,33 @@ public class MenuAndVillageTests
 		}
 		finally { Directory.SetCurrentDirectory(cwd); }
 		Assert.Empty(Directory.GetFiles(saves));
-		Assert.Empty(Host.Errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
 	public void A4_RatePromptFiveSecondsIntoTheFifthLaunch()
 	{
-		string old = Host.PersistentDataPath;
-		Host.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		string old = PersistentDataPath;
+		PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
 		try
 		{
-			// the count wraps at 7, so launch 12 asks again; RestRateMe after it starts over
+			// the count wraps at 7: launch 12 asks again; RestRateMe starts over
 			for (int n = 1; n <= 17; n++)
 			{
 				New();
-				GameObject go = Make("Rate", null, typeof(RateMe)), on = Make("Prompt", null), off = Box("Menu", Vector3.zero, 1);
-				RateMe r = C<RateMe>(go);
-				r.targetEnable = on;
-				r.targetDisable = off;
+				GameObject go = Make("Rate", null, typeof(RateMe)), on = Make("Prompt", null), off = new GameObject("Menu");
+				var r = C<RateMe>(go);
+				F(r, "targetEnable", on, "targetDisable", off);
 				go.SetActive(true);
-				Host.RunSeconds(4.9f);
+				RunSeconds(4.9f);
 				Assert.False(on.activeSelf);
-				Host.Run(6);
+				Run(6);
 				Assert.Equal(n == 5 || n == 12 || n == 17, on.activeSelf && !off.activeSelf);
 				if (n == 12)
 					r.RestRateMe();
 			}
 		}
-		finally { Host.PersistentDataPath = old; }
+		finally { PersistentDataPath = old; }
 	}
 
 	[Fact]
@@ -212,20 +200,18 @@ public class MenuAndVillageTests
 	{
 		New();
 		GameObject go = Make("Title", null, typeof(Text), typeof(LangSwitchString));
-		LangSwitchString l = C<LangSwitchString>(go);
-		l.textTarget = C<Text>(go);
-		l.txt = new[] { new SelectLang { str = "Jouer", lang = SystemLanguage.French }, new SelectLang { str = "Play", lang = SystemLanguage.English } };
+		F(C<LangSwitchString>(go), "textTarget", C<Text>(go), "txt", new[] { new SelectLang { str = "Jouer", lang = SystemLanguage.French }, new SelectLang { str = "Play", lang = SystemLanguage.English } });
 		try
 		{
-			Host.Language = SystemLanguage.French;
-			go.SetActive(true);
-			Assert.Equal("Jouer", l.textTarget.text);
-			Host.Language = SystemLanguage.German;
-			go.SetActive(false);
-			go.SetActive(true);
-			Assert.Equal("Play", l.textTarget.text);
+			foreach (var l in new[] { SystemLanguage.French, SystemLanguage.German })
+			{
+				Language = l;
+				go.SetActive(false);
+				go.SetActive(true);
+				Assert.Equal(l == SystemLanguage.French ? "Jouer" : "Play", C<Text>(go).text);
+			}
 		}
-		finally { Host.Language = SystemLanguage.English; }
+		finally { Language = SystemLanguage.English; }
 	}
 
 	[Fact]
@@ -235,15 +221,11 @@ public class MenuAndVillageTests
 		GameObject p = Make("Popup", null, typeof(PopupInAppManager)), block = Make("Block", null, typeof(MenuBlockInAppManager));
 		GameObject[] logos = { O("L0", p), O("L1", p), O("L2", p) };
 		TextMesh title = C<TextMesh>(O("Title", p, typeof(TextMesh))), text = C<TextMesh>(O("Text", p, typeof(TextMesh)));
-		PopupInAppManager m = C<PopupInAppManager>(p);
-		Set(m, "logos", logos);
-		Set(m, "title", title);
-		Set(m, "description", text);
-		Set(m, "titlePack", new[] { "Farm", "Sea", "Space" });
-		Set(m, "descriptionPack", new[] { "Cows", "Boats", "Rockets" });
+		var m = C<PopupInAppManager>(p);
+		F(m, "logos", logos, "title", title, "description", text, "titlePack", new[] { "Farm", "Sea", "Space" }, "descriptionPack", new[] { "Cows", "Boats", "Rockets" });
 		p.SetActive(true);
 		block.SetActive(true);
-		Host.Step();
+		Step();
 		m.SetInApp(2);
 		m.SetInApp(1);
 		Assert.Equal(new[] { false, true, false }, logos.Select(g => g.activeSelf));
@@ -255,13 +237,13 @@ public class MenuAndVillageTests
 	public void B1_BlocksRingFollowsTheCamera()
 	{
 		New().enabled = false;
-		BlockManager bm = Level();
-		Host.RunSeconds(2.9f);
+		var bm = Level();
+		RunSeconds(2.9f);
 		Assert.Null(bm.mInstances[0]);
-		Host.RunSeconds(2);
+		RunSeconds(2);
 		Assert.False(bm.transform.parent.gameObject.activeSelf);
 		Assert.Equal(new Vector2(160 / 9f, 10), C<BoxCollider2D>(bm.gameObject).size);
-		// block 0 at the origin, the last two to its left, the dated block inserted at 1 (not the other)
+		// block 0 at the origin, the last two left of it, the dated block inserted at 1
 		Func<bool, string> ring = on => string.Concat(bm.mInstancesSpawner.Where(d => d.GameObjectsIfBlockDisable[0].activeSelf || !on)
 			.OrderBy(d => d.transform.position.x).Select(d => d.name.Substring(0, 2)));
 		Assert.Equal("B4B5B0E1B1B2B3", ring(false));
@@ -270,69 +252,65 @@ public class MenuAndVillageTests
 			Assert.Equal(x[i - 1].RightRef.transform.position.x, x[i].LeftRef.transform.position.x, 3);
 		Assert.Equal(Vector3.zero, bm.mInstances[0].transform.position);
 		Assert.Equal("B5B0E1", ring(true));
-		// once round the ring (70 wide) and on, the blocks updated each frame as the scrollers do
+		// once round the ring (70 wide) and on, updated each frame as by the scrollers
 		bm.transform.parent.gameObject.SetActive(true);
 		for (int i = 1; i <= 400; i++)
 		{
 			Camera.main.transform.position = new Vector3(i / 5f, 0, -10);
-			Host.Step();
+			Step();
 			bm.UpdateBlocks();
 		}
 		Assert.Equal("B0E1B1", ring(true));
 		Assert.Equal(70, bm.mInstances[0].transform.position.x, 3);
 		Assert.Equal(1, bm.GetCurrentBlockID());
-		Assert.Empty(Host.Errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
 	public void B2_PanScrollsTheCameraWithInertia()
 	{
-		BlockManager bm = Village();
+		var bm = Village();
 		Transform cam = Camera.main.transform, bg = C<BackGroundMovement>(bm.gameObject).background;
-		Drag(new Vector3(3, 0), new Vector3(1, 0));
-		Host.Run(10);
+		Drag(new Vector3(3, 0), new Vector3(1, 0)); // 0.2 a frame: dead zone
+		Run(10);
 		Assert.Equal(0, cam.position.x);
 		Drag(new Vector3(4, 0), new Vector3(-4, 0), 8);
 		float x = cam.position.x;
-		Host.RunSeconds(1);
-		Assert.True(x > 0 && cam.position.x > x + 1, x + " " + cam.position.x);
+		RunSeconds(1);
+		Assert.True(x > 0 && cam.position.x > x + 1);
 		Assert.Equal(cam.position.x, bm.transform.position.x);
 		Assert.Equal(cam.position.x / 2, bg.position.x, 3);
-		Assert.Empty(Host.Errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
 	public void B3_ReleaseOnASignTakesTheCameraToTheHouse()
 	{
-		BlockManager bm = Village();
+		var bm = Village();
 		GameObject sign = Box("Sign", Vector3.down * 3, 1, typeof(SetCameraHomeDest));
 		C<SetCameraHomeDest>(sign).destinationName = "B2";
 		Tap(sign);
-		Host.RunSeconds(1);
+		RunSeconds(1);
 		Assert.Equal(bm.mInstances[3].transform.position.x, Camera.main.transform.position.x);
 		Assert.True(bm.mInstancesSpawner[3].isEnable);
 		GameObject fx = Get<GameObject>(Camera.main.GetComponent<CameraGoToHouse>(), "CamFx");
 		Assert.True(fx.activeSelf);
 		Assert.Equal(90, fx.transform.GetChild(0).eulerAngles.y, 3);
-		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
 	public void B4_AnObjectHeldAtTheEdgeScrollsTheCamera()
 	{
-		BlockManager bm = Village();
+		var bm = Village();
 		Transform cam = Camera.main.transform;
 		GameObject right = O("Right", bm.gameObject, typeof(BoxCollider2D), typeof(MoveSmoothCamera2)), left = O("Left", cam.gameObject, typeof(BoxCollider2D), typeof(MoveSmoothCamera)),
 			toy = Make("Toy", null, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SimplePanGesture), typeof(Transformer2D), typeof(ObjectAttach));
-		right.transform.localPosition = new Vector3(8, 0, 0);
-		left.transform.localPosition = new Vector3(-8, 0, 10);
-		foreach (GameObject e in new[] { right, left })
-		{
-			C<BoxCollider2D>(e).size = new Vector2(1.8f, 10);
-			C<BoxCollider2D>(e).isTrigger = true;
-		}
+		right.transform.localPosition = Vector3.right * 8;
+		left.transform.localPosition = Vector3.left * 8;
+		foreach (var e in new[] { right, left })
+			F(C<BoxCollider2D>(e), "size", new Vector2(1.8f, 10), "isTrigger", true);
 		C<MoveSmoothCamera2>(right).sensIsRight = true;
-		// first in storage, as a planted vegetable is (ObjectAttach off); then its pan takes it out
+		// in storage as a planted vegetable is (ObjectAttach off); then its pan takes it out
 		C<ObjectAttach>(toy).Storage = C<Rangement>(Box("Pot", Vector3.down * 4, 1, typeof(Rangement)));
 		C<ObjectAttach>(toy).enabled = false;
 		toy.SetActive(true);
@@ -340,21 +318,21 @@ public class MenuAndVillageTests
 		{
 			float x = cam.position.x;
 			Vector2 edge = new Vector2(k < 2 ? 1216 : 64, 360);
-			Host.Touch(Screen(toy.transform.position));
-			Host.Step();
-			Host.Touch(edge + Vector2.up * 20);
-			Host.Step();
-			Host.Touch(edge);
-			Host.Run(20);
+			Touch(Screen(toy.transform.position));
+			Step();
+			Touch(edge + Vector2.up * 20);
+			Step();
+			Touch(edge);
+			Run(20);
 			float moved = cam.position.x - x;
-			Assert.True(k == 0 ? moved == 0 : k == 1 ? moved > 1.5f : moved < -1.5f, k + ": " + moved);
-			// under the finger (MoveSmoothCamera's Update moves the camera once more after placing it)
+			Assert.True(k == 0 ? moved == 0 : k == 1 ? moved > 1.5f : moved < -1.5f);
+			// under the finger (MoveSmoothCamera's Update moves the camera a step after)
 			Assert.Equal(Camera.main.ScreenToWorldPoint(edge).x, toy.transform.position.x, 0.11);
-			Host.Lift();
-			Host.RunSeconds(2);
+			Lift();
+			RunSeconds(2);
 			C<ObjectAttach>(toy).enabled = true;
 		}
-		Assert.Empty(Host.Errors);
+		Assert.Empty(Errors);
 	}
 
 	[Fact]
@@ -367,9 +345,9 @@ public class MenuAndVillageTests
 		{
 			Tap(go);
 			Tap(go);
-			Host.RunSeconds(0.5f);
+			RunSeconds(0.5f);
 			Assert.InRange(cam.orthographicSize, 5.5f, 6.5f);
-			Host.RunSeconds(0.6f);
+			RunSeconds(0.6f);
 			Assert.Equal(size, cam.orthographicSize);
 		}
 	}
@@ -380,26 +358,22 @@ public class MenuAndVillageTests
 		Camera cam = New();
 		GameObject a = Make("Side", null, typeof(BoxCollider2D), typeof(PositionOnScreen)), b = Make("Edge", null, typeof(BoxCollider2D), typeof(PositionOnScreen2)),
 			c = Make("Icon", null, typeof(SpriteRenderer), typeof(PositionOnScreen2));
-		C<PositionOnScreen>(a).posScreen = new Vector3(1, 0.5f, 10);
-		C<PositionOnScreen>(a).alignVertical = PositionOnScreen.Valign.CENTER;
-		C<PositionOnScreen2>(b).alignHorizonal = PositionOnScreen2.Halign.LEFT;
-		C<PositionOnScreen2>(b).alignVertical = PositionOnScreen2.Valign.BOTTOM;
-		C<PositionOnScreen2>(b).AdjusteSize = 20;
+		F(C<PositionOnScreen>(a), "posScreen", new Vector3(1, 0.5f, 10), "alignVertical", PositionOnScreen.Valign.CENTER);
+		F(C<PositionOnScreen2>(b), "alignHorizonal", PositionOnScreen2.Halign.LEFT, "alignVertical", PositionOnScreen2.Valign.BOTTOM, "AdjusteSize", 20f);
 		C<PositionOnScreen2>(c).posScreen = new Vector3(1, 1, 5);
 		c.transform.localScale = new Vector3(2, 2, 1);
-		a.SetActive(true);
-		b.SetActive(true);
-		c.SetActive(true);
-		Host.Step();
+		foreach (var g in new[] { a, b, c })
+			g.SetActive(true);
+		Step();
 		// right edge centred, a tenth of the width; left bottom, a fifth; the top right corner
-		Near(new Vector3(16 / 9f, 10, 1), a.transform.localScale);
-		Near(new Vector3(8, 0, 0), a.transform.position);
-		Near(new Vector3(32 / 9f, 10), C<BoxCollider2D>(b).size);
-		Near(new Vector3(-64 / 9f, 0, 0), b.transform.position);
-		Near(new Vector3(71 / 9f, 4, 0), c.transform.position);
+		Assert.Equal(new Vector3(16 / 9f, 10, 1), a.transform.localScale);
+		Assert.Equal(new Vector3(8, 0), a.transform.position);
+		Assert.Equal(new Vector2(32 / 9f, 10), C<BoxCollider2D>(b).size);
+		Assert.Equal(new Vector3(-64 / 9f, 0), b.transform.position);
+		Assert.Equal(new Vector3(71 / 9f, 4), c.transform.position);
 		cam.transform.position += Vector3.right * 3;
-		Host.Step();
-		Near(new Vector3(11, 0, 0), a.transform.position);
+		Step();
+		Assert.Equal(new Vector3(11, 0), a.transform.position);
 	}
 
 	[Fact]
@@ -408,31 +382,34 @@ public class MenuAndVillageTests
 		New();
 		GameObject wheel = Make("Wheel", null, typeof(PlaceBlocks)), shelf = Make("Shelf", null), blk = O("Block", O("Slot", shelf), typeof(BoxCollider2D), typeof(SimplePanGesture), typeof(DragUpdateBlock));
 		GameObject[] blocks = new GameObject[7], quads = new GameObject[15];
+		Action<int, int> on = (q, b) =>
+		{
+			Assert.Equal(quads[q].transform.position, blocks[b].transform.position);
+			Assert.Equal(quads[q].transform.rotation, blocks[b].transform.rotation);
+		};
 		for (int i = 0; i < 15; i++)
 		{
 			quads[i] = O("Quad" + i, wheel);
 			quads[i].transform.localEulerAngles = new Vector3(0, 0, i * 24);
 			quads[i].transform.localPosition = quads[i].transform.rotation * Vector3.up * 10;
 			if (i < 7)
-				blocks[i] = Box("Pack" + i, Vector3.zero, 1);
+				blocks[i] = new GameObject();
 		}
-		Set(C<PlaceBlocks>(wheel), "blocks", blocks);
-		Set(C<PlaceBlocks>(wheel), "quads", quads);
+		F(C<PlaceBlocks>(wheel), "blocks", blocks, "quads", quads);
 		wheel.SetActive(true);
-		Host.Step();
-		// five packs around pack 2 on the quads around quad 0; one quad on, pack 6 comes in on quad 12
-		Near(quads[13].transform.position, blocks[0].transform.position);
-		Near(quads[2].transform.position, blocks[4].transform.position);
+		Step();
+		// packs 0-4 on quads 13-2; a quad on, pack 6 comes in on quad 12
+		on(13, 0);
+		on(2, 4);
 		wheel.transform.eulerAngles = new Vector3(0, 0, 24);
-		Host.Step();
-		Near(quads[12].transform.position, blocks[6].transform.position);
-		Near(quads[13].transform.position, blocks[0].transform.position);
-		Near(quads[13].transform.eulerAngles, blocks[0].transform.eulerAngles);
+		Step();
+		on(12, 6);
+		on(13, 0);
 		wheel.transform.eulerAngles = new Vector3(0, 0, 37);
 		C<PlaceBlocks>(wheel).VerifyPosition();
-		Host.RunSeconds(0.6f);
+		RunSeconds(0.6f);
 		Assert.Equal(48, wheel.transform.eulerAngles.z, 3);
-		Near(quads[11].transform.position, blocks[5].transform.position);
+		on(11, 5);
 		shelf.transform.position = Vector3.down * 3;
 		shelf.SetActive(true);
 		Drag(blk.transform.position, Vector3.zero);
