@@ -100,6 +100,7 @@ public class ToyTests
 		Assert.True(s.clip == a);
 		Host.RunSeconds(0.3f);
 		Assert.True(s.clip == b && s.isPlaying);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -145,13 +146,14 @@ public class ToyTests
 		Scene.Tap(boat);
 		Host.RunSeconds(1);
 		Assert.InRange(boat.transform.position.x - x, 0.95f, 1.2f);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
 	public void G3_ChristmasTreeGift()
 	{
 		Scene.New();
-		Sprite[] deco = { Spr(), Spr(), Spr() }, paper = { Spr(), Spr() }, torn = { Spr(), Spr() };
+		Sprite[] deco = { Spr(), Spr(), Spr() }, paper = { Spr(), Spr(), Spr() }, torn = { Spr(), Spr(), Spr() };
 		GameObject teddy = Host.MakePrefab("Teddy");
 		GameObject dist = On(Make("Distributor", 5, 0, typeof(InstantiatorOfDistributor)));
 		GameObject star = On(Make("Star", 0, 4));
@@ -233,7 +235,7 @@ public class ToyTests
 		Near(slots[0].transform.position, cubes[0].transform.position);
 		Assert.True(cubes[0].rigidbody2D.isKinematic && C<Animator>(cubes[0]).GetBool("WakeUp"));
 		Assert.True(slots[1].activeSelf);
-		Assert.False(present.activeSelf);
+		Assert.False(present.activeSelf || slots[0].collider2D.enabled);
 		Scene.Drag(cubes[1].transform.position, slots[1].transform.position);
 		Assert.True(C<ParticleSystem>(fx).isPlaying && present.activeSelf);
 		Assert.False(cubes[0].collider2D.enabled);
@@ -298,6 +300,7 @@ public class ToyTests
 			Assert.DoesNotContain(true, new[] { b.renderer.enabled, b.collider2D.enabled, C<ObjectTouch>(b).enabled, C<PanGesture>(b).enabled, C<IsDragDrop>(b).enabled });
 			Assert.Equal(4f, b.rigidbody2D.gravityScale);
 		}
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -326,6 +329,7 @@ public class ToyTests
 		Host.Step();
 		Assert.True(an.GetBool("Cake"));
 		Assert.False(items[2]);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -364,6 +368,7 @@ public class ToyTests
 			Near(P(i), w[i].transform.position);
 			Assert.Equal(tags[i], w[i].tag);
 		}
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -397,6 +402,7 @@ public class ToyTests
 		// 20 degrees reached at 2 s, then back
 		Host.RunSeconds(2.48f);
 		Assert.InRange(swing.transform.eulerAngles.z, 9f, 11f);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -485,6 +491,7 @@ public class ToyTests
 		Assert.Equal("CharacterOutside", leg.renderer.sortingLayerName);
 		Assert.Equal(7, shelf.GetSortingLayerIDRecursive());
 		Assert.Equal(-1, On(Make("Empty", 0, 0)).GetSortingLayerIDRecursive());
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -500,5 +507,6 @@ public class ToyTests
 		Assert.Equal(new[] { "Current: 50 fps", "Min: 50 fps" }, Host.Labels);
 		Host.RunSeconds(0.5f);
 		Assert.Equal(0.1f, hole.renderer.material.GetFloat("_Ttime"), 3);
+		Assert.Empty(Host.Errors);
 	}
 }
