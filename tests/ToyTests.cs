@@ -214,7 +214,7 @@ public class ToyTests
 		GameObject[] cubes = new GameObject[2], slots = new GameObject[2];
 		for (int i = 0; i < 2; i++)
 		{
-			cubes[i] = Toy("Cube_Totem_" + "AB"[i], 10 * i - 5, -3, typeof(SendMessageOnEnable), typeof(PanGesture), typeof(IsDragDrop), typeof(Rigidbody2D), typeof(Animator));
+			cubes[i] = Toy("Cube_Totem_" + "AB"[i], 10 * i - 5, -3, typeof(SendMessageOnEnable), typeof(SimplePanGesture), typeof(KinematicGesture), typeof(IsDragDrop), typeof(Rigidbody2D), typeof(Animator));
 			C<SendMessageOnEnable>(cubes[i]).objectName = "Totem";
 			cubes[i].transform.localScale = Vector3.one * 0.8f;
 			On(cubes[i]);
