@@ -13,8 +13,6 @@ namespace UnityEngine
 		public static float time { get { return World.frame * fixedDeltaTime; } }
 		public static float deltaTime { get { return fixedDeltaTime; } }
 		public static float fixedDeltaTime { get { return 0.02f; } }
-		public static int frameCount { get { return World.frame; } }
-		public static float realtimeSinceStartup { get { return time; } }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -67,8 +65,6 @@ namespace UnityEngine
 		public static int touchCount { get { return current.Length; } }
 		public static Touch GetTouch(int index) { return current[index]; }
 		public static Vector3 mousePosition { get { return mouse; } }
-		public static bool GetMouseButton(int button) { return button == 0 && current.Length > 0 && current[0].phase != TouchPhase.Ended; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && current.Length > 0 && current[0].phase == TouchPhase.Began; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && current.Length > 0 && current[0].phase == TouchPhase.Ended; }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 	}
@@ -131,8 +127,6 @@ namespace UnityEngine
 			Host.Errors.Add(e.ToString());
 			Console.Error.WriteLine(e);
 		}
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	/// <summary>The layer and sorting-layer names of the project's settings (ProjectSettings/Layers.txt).</summary>

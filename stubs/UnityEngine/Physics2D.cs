@@ -55,7 +55,6 @@ namespace UnityEngine
 		public float mass = 1f;
 		public bool fixedAngle;
 		public Vector2 velocity;
-		public float angularVelocity;
 	}
 
 	public struct JointMotor2D
@@ -83,8 +82,6 @@ namespace UnityEngine
 		internal ContactPoint2D[] m_Contacts;
 		public Collider2D collider { get { return m_Collider; } }
 		public GameObject gameObject { get { return m_Collider.gameObject; } }
-		public Transform transform { get { return m_Collider.transform; } }
-		public Rigidbody2D rigidbody { get { return m_Collider.attachedRigidbody; } }
 		public ContactPoint2D[] contacts { get { return m_Contacts; } }
 	}
 
@@ -95,7 +92,6 @@ namespace UnityEngine
 		internal float m_Distance, m_Fraction;
 		public Collider2D collider { get { return m_Collider; } }
 		public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-		public Rigidbody2D rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
 		public Vector2 point { get { return m_Point; } }
 		public Vector2 normal { get { return m_Normal; } }
 		public Vector2 centroid { get { return m_Centroid; } }
@@ -108,7 +104,6 @@ namespace UnityEngine
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
 
 		internal static readonly HashSet<KeyValuePair<Collider2D, Collider2D>> pairs = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
 

@@ -191,8 +191,6 @@ namespace UnityEngine
 		}
 		public void Play() { m_Start = Time.time; }
 		public void Stop() { m_Start = -1f; }
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
 		{
 			GameObject go = new GameObject("One shot audio");
@@ -237,7 +235,6 @@ namespace UnityEngine
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public float GetFloat(string name) { return Get<float>(name); }
 		public void SetTrigger(string name) { parameters[name] = true; }
-		public void ResetTrigger(string name) { parameters[name] = false; }
 		public void Play(string stateName) { m_State = stateName; m_Time = 0; }
 		public void Play(int stateNameHash, int layer, float normalizedTime)
 		{
