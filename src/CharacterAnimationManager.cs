@@ -481,6 +481,7 @@ public class CharacterAnimationManager : MonoBehaviour
 	private void EnterCostume(GameObject pGO)
 	{
 		EquipHat (pGO);
+		if(currentHat != pGO) return; //refused: owned by another character
 		// FindValue gives -1 when the name is not a Hat enum member.
 		CharacterCostumeID = CharacterAnimationManager.FindValue<Hat>(pGO.name);
 		animator.SetInteger("CostumeID",CharacterCostumeID);
@@ -490,6 +491,7 @@ public class CharacterAnimationManager : MonoBehaviour
 	private void EnterMusique(GameObject pGO)
 	{
 		EquipStuff(pGO);
+		if(Equipement != pGO) return; //refused: owned by another character
 		CharacterInstrumentID = CharacterAnimationManager.FindValue<MusicalInstrument>(pGO.name);
 		animator.SetInteger("InstrumentID",CharacterInstrumentID);
 		animator.Play ("Instrument Dispatcher");
@@ -498,6 +500,7 @@ public class CharacterAnimationManager : MonoBehaviour
 	private void EnterTool(GameObject pGO)
 	{
 		EquipStuff(pGO);
+		if(Equipement != pGO) return; //refused: owned by another character
 		CharacterToolID = CharacterAnimationManager.FindValue<Tools>(pGO.name);
 		animator.SetInteger("ToolID",CharacterToolID);
 		animator.Play ("Tools Dispatcher");

@@ -138,6 +138,10 @@ public class OrderMe : MonoBehaviour {
 	}
 
 	void tappedHandler(object sender, System.EventArgs e) {
+		if(myHeart != null)
+		{
+			myHeart.gameObject.SetActive(false);
+		}
 		isDraging = true;
 		Order ();
 	}

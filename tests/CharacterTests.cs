@@ -45,7 +45,7 @@ public class CharacterTests
 		Kid("Body", c, typeof(SpriteRenderer)).renderer.sortingOrder = 5;
 		m.RefCarry = Kid("RefCarry", c);
 		m.RefCarry.transform.position = new Vector3(1, 0, -1);
-		Kid("Trigger", c, typeof(BoxCollider2D), typeof(TriggerBackFromPlayer)).collider2D.isTrigger = true;
+		Kid("Heart", c, typeof(BoxCollider2D), typeof(TriggerBackFromPlayer)).collider2D.isTrigger = true;
 		m.FxWater = Scene.Make("FxWater", c);
 		c.transform.position = V(x, y);
 		c.SetActive(true);
@@ -61,7 +61,7 @@ public class CharacterTests
 		it.tag = tag;
 		it.layer = 9;
 		it.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
-		Kid("Back", it, typeof(BoxCollider2D), typeof(TriggerBack)).collider2D.isTrigger = true;
+		Kid("Heart", it, typeof(BoxCollider2D), typeof(TriggerBack)).collider2D.isTrigger = true;
 		it.transform.position = at;
 		it.SetActive(true);
 		return it;
@@ -95,17 +95,10 @@ public class CharacterTests
 		return r;
 	}
 
-	/// <summary>
-	/// Drags the character there and lets go. Its animator does its part (no script does): the
-	/// Drag state hides the TriggerBackFromPlayer child, the state it lands in shows it again.
-	/// </summary>
+	/// <summary>Drags the character there and lets go.</summary>
 	static void Drop(CharacterAnimationManager c, Vector3 to)
 	{
-		var t = c.transform.GetChild(3).gameObject;
-		t.SetActive(false);
 		Scene.Drag(c.transform.position, to);
-		t.SetActive(true);
-		Host.Step();
 	}
 
 	/// <summary>Finger down at from, then held at to.</summary>
@@ -270,6 +263,10 @@ public class CharacterTests
 		Assert.Equal(a.RefCarry.transform, guitar.transform.parent);
 		Assert.Equal(a.RefHat.transform, crown.transform.parent);
 		Assert.Equal("", b.GetEquipementName() + b.GetCostumeName());
+		b.TriggerBack(guitar.transform.GetChild(0).gameObject);
+		Assert.Equal(0, Int(b, "InstrumentID"));
+		Scene.Tap(b.gameObject);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -316,23 +313,33 @@ public class CharacterTests
 		New();
 		var c = Char("Lapin", 0);
 		Rangement fridge = Storage("Frigo", 3), micro = Storage("Micro", -3);
+		var chair = Chair(0, "");
+		chair.transform.position = V(0, -4);
 		Host.Step();
 		Drop(c, V(3, 0));
+		Host.Run(3);
 		Assert.Equal(2, Int(c, "StorageID"));
 		Assert.True(Is(c.animator, "Confined Dispatcher"));
 		Assert.Equal(fridge.transform, c.transform.parent);
 		Assert.True(c.rigidbody2D.isKinematic);
 
-		Drop(c, V(-3, 0));
+		Drop(c, V(0, 3));
 		Assert.Null(fridge.GetObject(0));
+		Assert.Equal(block.transform, c.transform.parent);
+		Assert.Equal(0, Int(c, "StorageID"));
+		Assert.False(c.rigidbody2D.isKinematic);
+		Drop(c, V(-3, 0));
 		Assert.Equal(micro.transform, c.transform.parent);
 		Assert.Equal(1, Int(c, "StorageID"));
 
-		Scene.Tap(c.gameObject);
+		// A full fridge refuses it; it can still sit afterwards.
+		Item("Egg", "RangeableSmall", V(3, 0));
+		Host.Step();
+		Drop(c, V(3, 0));
 		Assert.Equal(0, Int(c, "StorageID"));
-		Assert.Null(micro.GetObject(0));
-		Assert.Equal(block.transform, c.transform.parent);
-		Assert.False(c.rigidbody2D.isKinematic);
+		Assert.Null(fridge.GetObject(1));
+		Drop(c, V(0, -4));
+		Assert.Equal(chair.transform, c.transform.parent);
 		Assert.Empty(Host.Errors);
 	}
 

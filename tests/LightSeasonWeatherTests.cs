@@ -321,7 +321,7 @@ public class LightSeasonWeatherTests
 		CharacterAnimationManager m = c.GetComponent<CharacterAnimationManager>();
 		m.RefHat = Kid("Hat", c, typeof(SpriteRenderer));
 		m.RefCarry = Kid("Carry", c, typeof(SpriteRenderer));
-		Trigger(Kid("Trigger", c, typeof(TriggerBackFromPlayer)), 1);
+		Trigger(Kid("Heart", c, typeof(TriggerBackFromPlayer)), 1);
 		c.tag = "Player";
 		c.layer = 8;
 		At(c, x, 0).SetActive(true);

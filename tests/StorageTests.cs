@@ -38,7 +38,7 @@ public class StorageTests
 		go.tag = tag;
 		go.layer = 9;
 		go.AddComponent<BoxCollider2D>().size = Vector2.one * 0.5f;
-		GameObject trig = block ? Scene.Make("Trigger", go) : Host.MakePrefab("Trigger", go);
+		GameObject trig = block ? Scene.Make("Heart", go) : Host.MakePrefab("Heart", go);
 		trig.AddComponent<TriggerBack>();
 		BoxCollider2D c = trig.AddComponent<BoxCollider2D>();
 		c.size = Vector2.one * 0.5f;
@@ -141,6 +141,16 @@ public class StorageTests
 		Assert.Same(egg, r.GetObject(1));
 		Near(new Vector3(-1, -0.75f), milk.transform.position);
 		Near(new Vector3(0.5f, -0.75f), egg.transform.position);
+
+		// The milk stored at start comes out too; its place takes the jam, and the pan goes back.
+		Scene.Drag(milk.transform.position, new Vector3(5, -3, 0));
+		Host.Run(3);
+		Assert.Null(milkAttach.Storage);
+		Assert.Same(block.transform, milk.transform.parent);
+		Drop(jam, Vector3.zero);
+		Drop(pan, Vector3.zero);
+		Assert.Same(r, jam.GetComponent<ObjectAttach>().Storage);
+		Assert.Same(pan, r.GetObject(2));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -230,6 +240,11 @@ public class StorageTests
 		Assert.Equal("FX(Clone)", cooked.transform.GetChild(1).name);
 		Assert.True(door.IsOpen);
 		Assert.True(r.collider2D.enabled);
+		Scene.Drag(cooked.transform.position, new Vector3(-6, 3, 0));
+		Host.Run(3);
+		Assert.Null(r.GetObject(0));
+		Drop(cooked, Vector3.zero);
+		Assert.Same(cooked, r.GetObject(0));
 		Assert.Empty(Host.Errors);
 	}
 

@@ -96,7 +96,7 @@ static class Program
 		manager.RefHat.AddComponent<SpriteRenderer>();
 		manager.RefCarry = Host.MakePrefab("RefCarry", rabbit);
 		Host.MakePrefab("Body", rabbit).AddComponent<SpriteRenderer>();
-		GameObject back = Host.MakePrefab("BackToHouse", rabbit);
+		GameObject back = Host.MakePrefab("Heart", rabbit);
 		back.AddComponent<BoxCollider2D>().isTrigger = true;
 		back.AddComponent<TriggerBackFromPlayer>();
 		manager.FxWater = Host.MakePrefab("FxWater", rabbit);
@@ -106,7 +106,7 @@ static class Program
 		Body(apple, "Food", LayerMask.NameToLayer("ObjectOutside"), new Vector3(-3, -2, -9));
 		apple.AddComponent<SimplePanGesture>();
 		apple.AddComponent<Transformer2D>();
-		GameObject mouth = Host.MakePrefab("Trigger", apple);
+		GameObject mouth = Host.MakePrefab("Heart", apple);
 		mouth.AddComponent<BoxCollider2D>().isTrigger = true;
 		mouth.AddComponent<TriggerBack>();
 	}
