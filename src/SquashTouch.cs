@@ -3,8 +3,9 @@
  * VegetablePoper sends when a seed or a vegetable appears) scales the target by amplitudeMin, then
  * Update eases the factor back to amplitudeMax, faster with a higher Elasticity. The factor is
  * applied to the scale the target had when its squash started, on both axes or only one
- * (typeDeMouvement). TouchCafe adds and sets it; VegetablePoper moves Target between seed and
- * vegetable.
+ * (typeDeMouvement). It gives way when another script sets the target's scale meanwhile (a
+ * vegetable stretched by a pull). TouchCafe adds and sets it; VegetablePoper moves Target between
+ * seed and vegetable.
  */
 using UnityEngine;
 
@@ -24,6 +25,7 @@ public class SquashTouch : Touchable
 	private bool isSquashing;
 	private GameObject squashedTarget;
 	private Vector3 initialScale;
+	private Vector3 squashedScale;
 	private Vector2 squash;
 
 	public override void OnTouch()
@@ -50,8 +52,8 @@ public class SquashTouch : Touchable
 	{
 		if (!isSquashing)
 			return;
-		// The target may have been destroyed meanwhile (an eaten vegetable)
-		if (squashedTarget == null)
+		// The target may have been destroyed meanwhile (an eaten vegetable), or scaled by another script
+		if (squashedTarget == null || squashedTarget.transform.localScale != squashedScale)
 		{
 			isSquashing = false;
 			return;
@@ -72,6 +74,6 @@ public class SquashTouch : Touchable
 			pScale.x *= squash.x;
 		if (typeDeMouvement != MouvementType.OnlyX)
 			pScale.y *= squash.y;
-		squashedTarget.transform.localScale = pScale;
+		squashedTarget.transform.localScale = squashedScale = pScale;
 	}
 }

@@ -326,6 +326,7 @@ public class StorageTests
 		Host.Touch(Scene.Screen(v + Vector3.right));
 		Host.Run(2);
 		Assert.Equal(270, veg.transform.eulerAngles.z, 1);
+		Near(new Vector3(0.75f, 1.25f), veg.transform.localScale);
 		Host.Lift();
 		Host.RunSeconds(1);
 		Assert.Equal(0, Mathf.DeltaAngle(0, veg.transform.eulerAngles.z), 1);

@@ -34,11 +34,11 @@ public class ToyTests
 		p.nodes.AddRange(new[] { a, b });
 		On(p.gameObject);
 	}
-	// The wrapped gift as the prefab holds it: inactive, its paper as first child
-	static GameObject GiftPrefab()
+	// The wrapped gift as the prefab holds it, saved active or not, its paper as first child
+	static GameObject GiftPrefab(bool active)
 	{
 		GameObject g = Host.MakePrefab("Gift");
-		g.SetActive(false);
+		g.SetActive(active);
 		g.AddComponent<BoxCollider2D>();
 		g.AddComponent<Rigidbody2D>();
 		g.AddComponent<ChangeSpriteAndDestroyOnTouch>();
@@ -170,7 +170,7 @@ public class ToyTests
 		Scene.Set(ct, "GiftDistributor", C<InstantiatorOfDistributor>(dist));
 		Scene.Set(ct, "TreeStar", star);
 		Scene.Set(ct, "PresentList", new[] { teddy });
-		Scene.Set(ct, "GiftStd", GiftPrefab());
+		Scene.Set(ct, "GiftStd", GiftPrefab(true));
 		Scene.Set(ct, "GiftPaperList", paper);
 		Scene.Set(ct, "GiftPaperDestroyList", torn);
 		On(tree);
@@ -181,6 +181,7 @@ public class ToyTests
 		do Scene.Tap(decs[1]); while (S(1) != S(0));
 		Assert.True(star.activeSelf);
 		GameObject gift = GameObject.Find("Gift(Clone)");
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<ChangeSpriteAndDestroyOnTouch>());
 		Near(dist.transform.position, gift.transform.position);
 		SpriteRenderer wrap = C<SpriteRenderer>(gift.transform.GetChild(0).gameObject);
 		int p = Array.IndexOf(paper, wrap.sprite);
@@ -264,12 +265,13 @@ public class ToyTests
 		Scene.Set(cc, "nbOfCubes", 3);
 		Scene.Set(cc, "GiftDistributor", C<InstantiatorOfDistributor>(dist));
 		Scene.Set(cc, "PresentList", new[] { teddy });
-		Scene.Set(cc, "GiftStd", GiftPrefab());
+		Scene.Set(cc, "GiftStd", GiftPrefab(false));
 		Scene.Set(cc, "GiftPaperList", new[] { wrap });
 		foreach (GameObject g in st.Concat(new[] { check }))
 			On(g);
 		Host.Step();
 		GameObject gift = GameObject.Find("Gift(Clone)");
+		Assert.Same(gift, C<InstantiatorOfDistributor>(dist).ObjectsInside.Single()); // no copy left behind
 		Near(dist.transform.position, gift.transform.position);
 		Assert.Same(wrap, C<SpriteRenderer>(gift.transform.GetChild(0).gameObject).sprite);
 		Assert.Same(teddy, C<InstantiatorOfDistributor>(gift).ObjectsInside.Single());

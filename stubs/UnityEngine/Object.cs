@@ -13,9 +13,11 @@ namespace UnityEngine
 	{
 		[SerializeField] string m_Name = "";
 		[NonSerialized] internal bool m_Destroyed;
+		[NonSerialized] internal bool m_Made;
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
-		public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
+		/// <summary>As in Unity, negative for an object made during the game (Instantiate), positive for one loaded.</summary>
+		public int GetInstanceID() { int id = System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); return m_Made ? -id : id; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
 		public static bool operator ==(Object a, Object b)
@@ -92,6 +94,7 @@ namespace UnityEngine
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
 		{
 			GameObject go = new GameObject(src.name, false);
+			go.m_Made = true;
 			map[src] = go;
 			go.layer = src.layer;
 			go.tag = src.tag;
