@@ -59,7 +59,7 @@ public class GSeason
         {
             currentSeason = ESeason.Spring;
         }
-        else if (pTimeSeason < 9.23)
+        else if (pTimeSeason < 9.23f)
         {
             currentSeason = ESeason.Summer;
         }

@@ -7,7 +7,7 @@ public class blockTest : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		NightByBlocks bloc = null;
-		for(Transform t = transform;bloc==null && t != null ;bloc = GetComponentInParent<NightByBlocks>(),t = transform.parent) {
+		for(Transform t = transform;bloc==null && t != null ;bloc = GetComponentInParent<NightByBlocks>(),t = t.parent) {
 		}
 		
 		if(bloc!=null)

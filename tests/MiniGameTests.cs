@@ -280,7 +280,7 @@ public class MiniGameTests
 	}
 
 	[Fact]
-	public void CloudsAndLetterLaunchersCompleteQuietly()
+	public void CloudsAndLetterLaunchersCompleteQuietlyAndASeatPopsTheLetter()
 	{
 		MainScene();
 		GameObject letter = One("Letter");
@@ -294,6 +294,16 @@ public class MiniGameTests
 		Assert.Equal(new[] { "Clouds", "Mail" }, Host.LoadedLevels);
 		Assert.Null(GameObject.Find("MiniGame"));
 		Assert.False(letter.activeSelf);
+
+		// A character sits on a seat whose ActionWhenPlayerEnter is the letter launcher's message
+		Vehicle<VehiculeManager>();
+		seat.ActionTarget = m.gameObject;
+		seat.ActionWhenPlayerEnter = "LaunchLetter";
+		seat.ActionWithCharacter(pango);
+		Host.RunSeconds(1.9f);
+		Assert.False(letter.activeSelf);
+		Host.RunSeconds(0.2f);
+		Assert.True(letter.activeSelf);
 		Assert.Empty(Host.Errors);
 	}
 

@@ -126,7 +126,12 @@ namespace UnityEngine
 			bool received = false;
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour && !c.m_Destroyed)
-					received |= World.Send((MonoBehaviour)c, methodName, value);
+				{
+					// As in Unity, a method that returns an IEnumerator runs as a coroutine
+					object result = World.Send((MonoBehaviour)c, methodName, value, true);
+					if (result is IEnumerator) ((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
+					received |= result != null;
+				}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
