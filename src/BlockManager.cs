@@ -208,7 +208,7 @@ public class BlockManager : MonoBehaviour
         // nearest block.
         if (lastUpdate != 0 && Vector3.Distance((Vector2)mInstances[index].transform.position, (Vector2)lastCameraPosition) > 2.0f)
         {
-            FindNewIndex(0, mInstancesSpawner.Count - 1);
+            FindNewIndex(0, 0);
         }
         lastUpdate = Time.time;
 

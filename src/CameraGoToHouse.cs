@@ -44,8 +44,8 @@ public class CameraGoToHouse : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The first spawner whose name contains blocTarget wins; with no match target stays unchanged
-	/// and may be null here.
+	/// The first spawner whose name contains blocTarget wins; with no match target stays unchanged,
+	/// and with no target at all nothing pans.
 	/// </summary>
 	public void DefineTarget(string blocTarget)
 	{
@@ -57,6 +57,8 @@ public class CameraGoToHouse : MonoBehaviour
 				break;
 			}
 		}
+		if(target == null)
+			return;
 		
 		// Turns the effect child to +90 or -90 degrees on Y to match the pan direction.
 		if(transform.position.x - target.gameObject.transform.position.x < 0)

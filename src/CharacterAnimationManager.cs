@@ -242,6 +242,7 @@ public class CharacterAnimationManager : MonoBehaviour
 			if(!hit.collider.isTrigger && hit.collider.tag != "Water" )
 			{
 				animator.SetInteger("FloorType",-1);
+				lastFloor = null;
 			}
 			else if (lastFloor != hit.collider)
 			{
@@ -267,6 +268,7 @@ public class CharacterAnimationManager : MonoBehaviour
 		else
 		{
 			animator.SetInteger("FloorType",-1);
+			lastFloor = null;
 			// Nothing within 50 units: 200 is reported as "far", beyond any real hit distance.
 			animator.SetFloat("DistanceFloor",200);
 		}

@@ -6,18 +6,20 @@ public class CharacterAnimationRayCast : MonoBehaviour {
 	public string animationName = string.Empty;
 
 	private bool isRunning;
+	private IEnumerator rayRoutine;
 	int characterOutsideLayer;
 
 	void OnEnable()
 	{
 		isRunning = true;
 		characterOutsideLayer = LayerMask.NameToLayer("CharacterOutside");
-		StartCoroutine(RayMe());
+		rayRoutine = RayMe();
+		StartCoroutine(rayRoutine);
 	}
 	void OnDisable()
 	{
 		isRunning = false;
-		StopCoroutine(RayMe());
+		StopCoroutine(rayRoutine);
 	}
 	private IEnumerator RayMe()
 	{

@@ -26,15 +26,15 @@ public class CheckCubes : MonoBehaviour {
 
 	void Update () 
 	{
-		// Checked only on the first Update; after that, counter changes are ignored.
+		// Checked every Update until the gift has popped once.
 		if(!oneTime)
 		{
 			// The gift appears when counter equals nbOfCubes-1, e.g. 4 for 5 cubes.
 			if(counter == nbOfCubes-1)
 			{
 				PopGift();
+				oneTime = true;
 			}
-			oneTime = true;
 		}
 
 	}

@@ -66,9 +66,16 @@ public class DoorElectronicFurniture : DoorOpen
 	protected override void OnEnable()
 	{
 		base.OnEnable();
-		// Every enable starts the door closed.
+		// Every enable starts the door closed. A cycle cut short by a deactivation leaves the door
+		// unlocked, its gesture back on and its looping sound stopped.
 		this.IsOpen = false;
 		this.pCollider.enabled = this.IsOpen;
+		this.LockDoor = false;
+		if (this.pGesture != null && !this.pGesture.enabled)
+		{
+			this.pGesture.enabled = true;
+			this.pbank.StopAudioLoop();
+		}
 	}
 
 	protected override IEnumerator Open()

@@ -134,6 +134,7 @@ public class DoorWahingMachine : DoorOpen
 			}
 			// The spin length is fixed at 3 s and delay is not used.
 			yield return new WaitForSeconds(3f);
+			this.startRotation = false;
 			if (this.pAudioSource != null)
 			{
 				this.pAudioSource.clip = this.soundDuringAfterDelay;
@@ -158,8 +159,6 @@ public class DoorWahingMachine : DoorOpen
 				this.IsOpen = true;
 				this.animator.SetTrigger("Close");
 				this.pCollider.enabled = this.IsOpen;
-				// Stops spinning only when the door reopens; otherwise the object keeps rotating.
-				this.startRotation = false;
 			}
 		}
 		this.LockDoor = false;

@@ -46,7 +46,8 @@ public class FoodWaiting : MonoBehaviour {
 		// Clears the flag on every character, including ones another food may still be in range
 		// of.
 		foreach(CharacterAnimationManager cAnim in characters)
-			cAnim.animator.SetBool("IsFoodInRange",false);
+			if(cAnim != null && cAnim.animator != null)
+				cAnim.animator.SetBool("IsFoodInRange",false);
 	}
 	void OnDestroy()
 	{

@@ -209,9 +209,11 @@ public class MiniGameLauncherTouch : ExtendedTouchable
                 objectToEnable[indActive[j]].SetActive(true);
             }
             // Reads a fixed slot 4, so pDatas must hold at least five entries here; 24 skips
-            // spawning.
+            // spawning and clears pDatas at once.
             if ((int)MiniGameData.Instance.pDatas[4] != 24)
                 StartCoroutine(Spawner(4, false));
+            else
+                MiniGameData.Instance.pDatas.Clear();
 
             objectToEnable2.SetActive(true);
         }

@@ -24,12 +24,12 @@ public class MoveSmoothCamera : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the other collider carrying a SimplePanGesture is expected; without one, temp is null.
+    /// Only a collider carrying a SimplePanGesture scrolls the camera; any other is ignored.
     /// </summary>
     void OnTriggerStay2D(Collider2D other)
     {
         SimplePanGesture temp = other.gameObject.GetComponent<SimplePanGesture>();
-        if (temp.State == TouchScript.Gestures.Gesture.GestureState.Changed)
+        if (temp != null && temp.State == TouchScript.Gestures.Gesture.GestureState.Changed)
         {
 			// Nudges the camera and keeps the dragged object under the finger while it sits in
 			// this edge trigger.

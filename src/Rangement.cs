@@ -158,8 +158,8 @@ public class Rangement : MonoBehaviour
 		objetsRanges.Remove (target);
 		UpdateObjectPosition ();
 		target.collider2D.isTrigger = false;
-		// Assumes the target has a Rigidbody2D, unlike TriggerBack, which checks for it.
-		target.rigidbody2D.isKinematic = false;
+		if(target.rigidbody2D != null)
+			target.rigidbody2D.isKinematic = false;
 
 
 		if(isCharacterAllow && characterInside && target.tag.Contains("Player"))

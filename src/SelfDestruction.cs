@@ -1,7 +1,7 @@
 /*
- * Destroys its GameObject delay seconds (2 by default) after it is first enabled. With
- * restartTimerOnEnable, disabling cancels the countdown, so the next enable starts a full delay
- * again.
+ * Destroys its GameObject delay seconds (2 by default) after it is enabled. Deactivating the
+ * object stops the countdown, so the next enable starts a full delay again; with
+ * restartTimerOnEnable, disabling the script cancels it too.
  */
 using UnityEngine;
 using System.Collections;
@@ -25,8 +25,8 @@ public class SelfDestruction : MonoBehaviour {
 	{
 		if (restartTimerOnEnable) {
 						StopAllCoroutines ();
-						nuclearDestructionLaunch = false;		
 		}
+		nuclearDestructionLaunch = false;
 	}
 
 	IEnumerator StartCoutDown()

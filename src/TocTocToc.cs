@@ -58,6 +58,7 @@ public class TocTocToc : MonoBehaviour
             else
                 end = 7;
             transition = true;
+            elapsed = 0.0f;
             moved = !moved;
             nbTap = 0;
         }

@@ -131,10 +131,10 @@ public class VegetableElasticDrag : ExtendedTouchable
                 // step stops adjusting.
                 transform.localScale = Vector3.Lerp(transform.localScale,  Vector3.one, t * 3);
                 
-                Vector3 end = (Vector3)initialSize;
+                Vector3 end = initialAngle;
 
                 if (transform.localEulerAngles.z - initialAngle.z > 180)
-                    end.z = 360 - initialAngle.z;
+                    end.z = 360 + initialAngle.z;
 
                 transform.localEulerAngles = Vector3.Lerp(transform.localEulerAngles, end, t * 3);
                 t += Time.deltaTime;

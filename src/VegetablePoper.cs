@@ -45,7 +45,8 @@ public class VegetablePoper : Rangement {
 	public float angleMinMaxVegetable=-1f;
 	/// <summary>
 	/// True while a seed may still turn into a vegetable. It is cleared while a timed pop is
-	/// pending, so repeated waterings do not restart growth.
+	/// pending, so repeated waterings do not restart growth, and from a pull until the seed shows
+	/// again.
 	/// </summary>
 	private bool isGrowing=true;
 
@@ -136,7 +137,8 @@ public class VegetablePoper : Rangement {
 		elasticDrag.angleMinMax=angleMinMaxVegetable;
 		elasticDrag.VegetableDrag=VegetableDrag;
 		elasticDrag.VegetablePop=VegetableRemove;
-		currentBlock.AddObject(vegetable);
+		if(currentBlock!=null)
+			currentBlock.AddObject(vegetable);
 		// The vegetable stays kinematic, so it stays planted until it is dragged.
 		vegetable.rigidbody2D.isKinematic=true;
 		pSquashTouch.enabled=true;
@@ -164,6 +166,7 @@ public class VegetablePoper : Rangement {
 		base.Release(target);
 		target.rigidbody2D.isKinematic=true;
 		isVegetableHere=false;
+		isGrowing=false;
 		numberOfObjects=0;
 		StartCoroutine(WaitForGrowing());
 	}

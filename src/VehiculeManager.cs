@@ -76,7 +76,7 @@ public class VehiculeManager : Touchable {
 			isOn = false;
 		// Sorting orders above 1000 mark a character drawn as in the car. It is moved back to the
 		// outside layer in the hundred-block of the vehicle, for example order 1234 gives 1200.
-		if(pCharInt.Character.transform.GetChild(1).renderer.sortingOrder>1000)ZOrder.Instance.OrderInLayer(pCharInt.Character.transform,(renderer.sortingOrder/100)*100,"CharacterOutside",-1);
+		if(pCharInt.Character.transform.GetChild(1).renderer.sortingOrder>1000)ZOrder.Instance.OrderInLayer(pCharInt.Character.transform,(((renderer!=null)?renderer.sortingOrder:transform.GetChild(0).renderer.sortingOrder)/100)*100,"CharacterOutside",-1);
 		}
 	
 	public void CharacterDraguedInside(){

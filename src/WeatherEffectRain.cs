@@ -12,6 +12,6 @@ public class WeatherEffectRain : WeatherEffect {
 		}else if(other.tag=="Furniture" && other.GetComponent<VegetablePoper>()!=null){
             other.GetComponent<VegetablePoper>().ReciveWater(true);
         }
-        OnCollisionEnter2D(null);
+        gameObject.SetActive(false);
 	}
 }

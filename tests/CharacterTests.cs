@@ -364,6 +364,10 @@ public class CharacterTests
 		Host.Step();
 		Assert.Equal(-1, Int(c, "FloorType"));
 		Assert.Equal(200f, c.animator.GetFloat("DistanceFloor"));
+		lawn.transform.position = Vector3.zero; // back onto the same lawn
+		Host.Step();
+		Assert.Equal((int)Floor.Grass, Int(c, "FloorType"));
+		lawn.SetActive(false);
 		Ground("Mud");
 		Host.Step();
 		Assert.Equal(3, Int(c, "FloorType"));

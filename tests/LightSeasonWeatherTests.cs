@@ -255,6 +255,9 @@ public class LightSeasonWeatherTests
 		Assert.Null(poper.GetObject(0));
 		Hit<WeatherEffectRain>(-7, -3);
 		Assert.NotNull(poper.GetObject(0));
+		// Any other trigger uses up the drop too.
+		Scene.Box("Pond", new Vector3(7, 3, 0), 1).collider2D.isTrigger = true;
+		Assert.False(Hit<WeatherEffectRain>(7, 3).gameObject.activeSelf);
 	}
 
 	static void Launcher()
@@ -362,12 +365,13 @@ public class LightSeasonWeatherTests
 	}
 
 	// The next drop falls on that point.
-	static void Hit<T>(float x, float y) where T : WeatherEffect
+	static T Hit<T>(float x, float y) where T : WeatherEffect
 	{
 		T d;
 		while ((d = O.FindObjectOfType<T>()) == null)
 			Host.Step();
 		At(d.gameObject, x, y);
 		Host.Step();
+		return d;
 	}
 }

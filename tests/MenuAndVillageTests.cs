@@ -288,6 +288,9 @@ public class MenuAndVillageTests
 	{
 		var bm = Village();
 		GameObject sign = Box("Sign", Vector3.down * 3, 1, typeof(SetCameraHomeDest));
+		C<SetCameraHomeDest>(sign).destinationName = "Nowhere"; // no such block: the camera stays
+		Tap(sign);
+		Assert.Empty(Errors);
 		C<SetCameraHomeDest>(sign).destinationName = "B2";
 		Tap(sign);
 		RunSeconds(1);
@@ -314,6 +317,7 @@ public class MenuAndVillageTests
 		C<ObjectAttach>(toy).Storage = C<Rangement>(Box("Pot", Vector3.down * 4, 1, typeof(Rangement)));
 		C<ObjectAttach>(toy).enabled = false;
 		toy.SetActive(true);
+		Box("Ball", left.transform.position, 1, typeof(Rigidbody2D)); // no pan gesture: no scroll
 		for (int k = 0; k < 3; k++)
 		{
 			float x = cam.position.x;

@@ -261,6 +261,7 @@ public class MiniGameTests
 		Win();
 		Assert.Equal(new[] { 6, 7, 8, 9 }, Enumerable.Range(0, 16).Where(i => parts[i].activeSelf));
 		Assert.True(GameObject.Find("Body").activeSelf);
+		Assert.Empty(Data.pDatas);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -365,6 +366,19 @@ public class MiniGameTests
 		Assert.False(w.useMotor);
 		Assert.True(Is(v.aniamtionTarget, "Off"));
 		Assert.True(Is(pango.GetComponent<Animator>(), "Wait"));
+		// A car drawn by its first child: the driver taken out goes back to its own order.
+		Object.DestroyImmediate(v.renderer);
+		Scene.Make("Paint", v.gameObject, typeof(SpriteRenderer)).renderer.sortingOrder = 1200;
+		seat.ActionTarget = v.gameObject;
+		seat.ActionWhenPlayerEnter = "CharacterDraguedInside";
+		seat.ActionWhenPlayerLeave = "CharacterDraguedOutside";
+		Renderer body = pango.transform.GetChild(1).renderer;
+		seat.CharacterLeaved();
+		seat.ActionWithCharacter(pango);
+		Host.Step();
+		Assert.Equal(1200, body.sortingOrder);
+		seat.CharacterLeaved();
+		Assert.True(body.sortingOrder == 0 && body.sortingLayerName == "CharacterOutside");
 		Assert.Empty(Host.Errors);
 	}
 

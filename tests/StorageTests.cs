@@ -245,6 +245,13 @@ public class StorageTests
 		Assert.Null(r.GetObject(0));
 		Drop(cooked, Vector3.zero);
 		Assert.Same(cooked, r.GetObject(0));
+		// Switched off mid-cycle: back on, the door is closed, silent and answers a touch again.
+		Scene.Tap(door.gameObject);
+		door.gameObject.SetActive(false);
+		On(door.gameObject);
+		Assert.False(sound.isPlaying);
+		Scene.Tap(door.gameObject);
+		Assert.True(door.IsOpen);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -279,7 +286,29 @@ public class StorageTests
 		a = sock.transform.eulerAngles.z;
 		Host.Run(5);
 		Assert.Equal(a, sock.transform.eulerAngles.z);
+		// A wash after which the door stays shut stops spinning all the same.
+		door.doorOpenAfterDelay = false;
+		Scene.Tap(door.gameObject);
+		Host.RunSeconds(3);
+		a = sock.transform.eulerAngles.z;
+		Host.Run(5);
+		Assert.Equal(a, sock.transform.eulerAngles.z);
 		Assert.Empty(Host.Errors);
+	}
+
+	static VegetablePoper Patch(GameObject vegetable, GameObject block, float x)
+	{
+		GameObject p = Scene.Make("Patch", block, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(AudioBank), typeof(VegetablePoper));
+		p.tag = "Furniture";
+		p.transform.position = new Vector3(x, 0, 0);
+		VegetablePoper poper = p.GetComponent<VegetablePoper>();
+		Scene.Set(poper, "vegetableFinal", vegetable);
+		Scene.Set(poper, "delayFromNothingToSeed", 1f);
+		Scene.Set(poper, "delayFromSeedToVegetableWithoutWater", 5f);
+		Scene.Set(poper, "delayFromSeedToVegetableWithWater", 1f);
+		Scene.Set(poper, "vegetableLayer", "ObjectOutside");
+		Scene.Set(poper, "disableAfterPop", new GameObject[0]);
+		return On(p).GetComponent<VegetablePoper>();
 	}
 
 	/// <summary>Waits out the 2 s before a vegetable listens, then pulls it 3 units up and lets go.</summary>
@@ -304,19 +333,14 @@ public class StorageTests
 		GameObject carrot = Item("Carrot", "RangeableSmall", Vector3.zero, null);
 		foreach (Type t in new[] { typeof(PressGesture), typeof(ReleaseGesture), typeof(AudioSource), typeof(AudioBank) })
 			carrot.AddComponent(t);
-		GameObject p = Scene.Make("Patch", block.gameObject, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(AudioBank), typeof(VegetablePoper));
-		p.tag = "Furniture";
-		VegetablePoper poper = p.GetComponent<VegetablePoper>();
-		Scene.Set(poper, "vegetableFinal", carrot);
-		Scene.Set(poper, "delayFromNothingToSeed", 1f);
-		Scene.Set(poper, "delayFromSeedToVegetableWithoutWater", 5f);
-		Scene.Set(poper, "delayFromSeedToVegetableWithWater", 1f);
-		Scene.Set(poper, "vegetableLayer", "ObjectOutside");
-		Scene.Set(poper, "disableAfterPop", new GameObject[0]);
-		On(p);
+		carrot.transform.eulerAngles = new Vector3(0, 0, 20); // planted leaning
+		VegetablePoper poper = Patch(carrot, block.gameObject, 0), lone = Patch(carrot, null, 6);
+		GameObject p = poper.gameObject;
 		Host.Step();
 		GameObject veg = poper.GetObject(0);
 		Assert.False(p.renderer.enabled);
+		// A patch in no block grows its vegetable all the same.
+		Assert.True(lone.GetObject(0) && lone.GetComponent<SquashTouch>().enabled);
 
 		// Stretched toward a finger 1 unit to the right, then let go: it springs back, still planted.
 		Host.RunSeconds(2.5f);
@@ -329,7 +353,7 @@ public class StorageTests
 		Near(new Vector3(0.75f, 1.25f), veg.transform.localScale);
 		Host.Lift();
 		Host.RunSeconds(1);
-		Assert.Equal(0, Mathf.DeltaAngle(0, veg.transform.eulerAngles.z), 1);
+		Assert.Equal(0, Mathf.DeltaAngle(20, veg.transform.eulerAngles.z), 1);
 		Assert.Same(veg, poper.GetObject(0));
 
 		Vector3 finger = Pull(veg);
@@ -338,7 +362,10 @@ public class StorageTests
 		Assert.Same(block.transform, veg.transform.parent);
 		Assert.Null(veg.GetComponent<VegetableElasticDrag>());
 		Assert.False(veg.rigidbody2D.isKinematic);
+		// A player passing by before the seed shows changes nothing.
 		// Dry: seed after 1 s, vegetable 5 s later.
+		p.SendMessage("ReciveWater");
+		p.SendMessage("PlayerExit");
 		Host.RunSeconds(0.6f);
 		Assert.True(p.renderer.enabled);
 		Host.RunSeconds(4.5f);

@@ -267,7 +267,9 @@ public class ToyTests
 		Scene.Set(cc, "PresentList", new[] { teddy });
 		Scene.Set(cc, "GiftStd", GiftPrefab(false));
 		Scene.Set(cc, "GiftPaperList", new[] { wrap });
-		foreach (GameObject g in st.Concat(new[] { check }))
+		On(check);
+		Host.Step(); // the cubes come after the first frame
+		foreach (GameObject g in st)
 			On(g);
 		Host.Step();
 		GameObject gift = GameObject.Find("Gift(Clone)");
@@ -411,19 +413,22 @@ public class ToyTests
 	public void G8_EnableDisableDestroy()
 	{
 		Scene.New();
-		GameObject bomb = Make("Bomb", 0, 0, typeof(SelfDestruction)), timer = Make("Timer", 0, 0, typeof(SelfDestruction));
-		C<SelfDestruction>(bomb).delay = C<SelfDestruction>(timer).delay = 1;
+		GameObject bomb = Make("Bomb", 0, 0, typeof(SelfDestruction)), timer = Make("Timer", 0, 0, typeof(SelfDestruction)), dud = Make("Dud", 0, 0, typeof(SelfDestruction));
+		C<SelfDestruction>(bomb).delay = C<SelfDestruction>(timer).delay = C<SelfDestruction>(dud).delay = 1;
 		C<SelfDestruction>(timer).restartTimerOnEnable = true;
 		On(bomb);
 		On(timer);
+		On(dud);
 		Host.RunSeconds(0.6f);
 		timer.SetActive(false);
+		dud.SetActive(false);
 		On(timer);
+		On(dud);
 		Host.RunSeconds(0.6f);
 		Assert.False(bomb);
-		Assert.True(timer);
+		Assert.True(timer && dud);
 		Host.RunSeconds(0.5f);
-		Assert.False(timer);
+		Assert.False(timer || dud);
 
 		GameObject lamp = Make("Lamp", 0, 0), radio = On(Make("Radio", 0, 0, typeof(AudioSource), typeof(DisableObject)));
 		GameObject mute = Make("Mute", 0, 0, typeof(AudioSource), typeof(DisableObject));
