@@ -28,7 +28,6 @@ public class VegetableElasticDrag : ExtendedTouchable
     public AudioClip VegetableDrag;
     public AudioClip VegetablePop;
 
-    private Vector2 initialSize;
     private Vector3 initialAngle; 
 
     public bool reverseLook; 
