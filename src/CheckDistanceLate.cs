@@ -14,13 +14,13 @@ public class CheckDistanceLate : MonoBehaviour
 
 	private void LateUpdate()
 	{
-		if (Vector3.Distance(this.center.transform.position, base.transform.position) < this.distance)
+		if (Vector3.Distance(this.center.transform.position, transform.position) < this.distance)
 		{
-			this.lastPosition = base.transform.position;
+			this.lastPosition = transform.position;
 		}
 		else
 		{
-			base.transform.position = this.lastPosition;
+			transform.position = this.lastPosition;
 		}
 	}
 }

@@ -10,11 +10,11 @@ public class ChristmasDecoration : Touchable
 	private void Start()
 	{
 		// Looked up once at start, so the decoration must already sit under a ChristmasTree.
-		this.pTree = base.gameObject.GetComponentInParent<ChristmasTree>();
+		this.pTree = gameObject.GetComponentInParent<ChristmasTree>();
 	}
 
 	public override void OnTouch()
 	{
-		this.pTree.ChangeDecoration(base.gameObject);
+		this.pTree.ChangeDecoration(gameObject);
 	}
 }

@@ -58,7 +58,7 @@ public class ChristmasTree : MonoBehaviour
 		int decorationId;
 		// Linear search for the touched object; if it is not in Decorations the index ends at
 		// Length and the next line throws.
-		for (decorationId = 0; decorationId < this.Decorations.Length && !(this.Decorations[decorationId] == decoration); decorationId++)
+		for (decorationId = 0; decorationId < this.Decorations.Length && this.Decorations[decorationId] != decoration; decorationId++)
 		{
 		}
 		this.CurrentDecoration[decorationId] = (this.CurrentDecoration[decorationId] + 1) % this.ChristmasDecorations.Length;
@@ -102,7 +102,7 @@ public class ChristmasTree : MonoBehaviour
 	/// </summary>
 	private void PopGift()
 	{
-		GameObject present = UnityEngine.Object.Instantiate(this.GiftStd) as GameObject;
+		GameObject present = Instantiate(this.GiftStd) as GameObject;
 		// The same paperId indexes both paper lists, so GiftPaperDestroyList must be at least as
 		// long as GiftPaperList.
 		int paperId = UnityEngine.Random.Range(0, this.GiftPaperList.Length);

@@ -23,7 +23,7 @@ public class ConstanteMove2D : Touchable
 	{
 		if (this.target == null)
 		{
-			this.target = base.gameObject;
+			this.target = gameObject;
 		}
 		this.currentSpeed = this.speed;
 	}

@@ -17,7 +17,7 @@ public class CoroutineLauncher : MonoBehaviour
 		// is the main one.
 		if (Camera.main == null || (Camera.main.backgroundColor != to && MiniGameData.Instance.GetChallengeCamera != Camera.main.gameObject))
 		{
-			base.StartCoroutine(this.SwitchColorSkyBox(from, to));
+			StartCoroutine(this.SwitchColorSkyBox(from, to));
 		}
 	}
 
@@ -38,6 +38,5 @@ public class CoroutineLauncher : MonoBehaviour
 				Camera.main.backgroundColor = Color.Lerp(from, to, progress);
 			}
 		}
-		yield break;
 	}
 }

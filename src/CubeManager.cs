@@ -32,10 +32,10 @@ public class CubeManager : MonoBehaviour
 
 	private void Start()
 	{
-		this.sr = base.GetComponentInChildren<SpriteRenderer>();
-		this.coll = base.GetComponent<Collider2D>();
+		this.sr = GetComponentInChildren<SpriteRenderer>();
+		this.coll = GetComponent<Collider2D>();
 		// The parent object is the totem base and must hold AwakeTotems.
-		this.baseTotem = base.transform.parent.gameObject;
+		this.baseTotem = transform.parent.gameObject;
 	}
 
 	private void LateUpdate()
@@ -52,7 +52,7 @@ public class CubeManager : MonoBehaviour
 				}
 				else
 				{
-					this.attach.transform.position = base.transform.position;
+					this.attach.transform.position = transform.position;
 					this.coll.enabled = false;
 				}
 			}
@@ -90,7 +90,7 @@ public class CubeManager : MonoBehaviour
 			{
 				other.gameObject.GetComponent<Animator>().SetTrigger("WakeUp");
 			}
-			base.StartCoroutine(this.AddBlock(other.gameObject));
+			StartCoroutine(this.AddBlock(other.gameObject));
 		}
 	}
 
@@ -98,7 +98,7 @@ public class CubeManager : MonoBehaviour
 	{
 		if (other.name.Contains(this.cube.name))
 		{
-			base.StartCoroutine(this.DelBlock(other.gameObject));
+			StartCoroutine(this.DelBlock(other.gameObject));
 		}
 	}
 
@@ -131,7 +131,6 @@ public class CubeManager : MonoBehaviour
 			this.prevTemplate.SendMessage("UnlockBlock");
 		}
 		yield return null;
-		yield break;
 	}
 
 	private IEnumerator AddBlock(GameObject obj)
@@ -139,8 +138,8 @@ public class CubeManager : MonoBehaviour
 		this.sr.enabled = false;
 		this.attach = obj;
 		// The cube takes this slot's position and rotation and stops reacting to physics.
-		obj.transform.position = base.transform.position;
-		obj.transform.localEulerAngles = base.transform.localEulerAngles;
+		obj.transform.position = transform.position;
+		obj.transform.localEulerAngles = transform.localEulerAngles;
 		obj.GetComponent<Rigidbody2D>().fixedAngle = true;
 		obj.GetComponent<Rigidbody2D>().isKinematic = true;
 		if (this.nextTemplate)
@@ -158,6 +157,5 @@ public class CubeManager : MonoBehaviour
 			this.prevTemplate.SendMessage("LockBlock");
 		}
 		yield return null;
-		yield break;
 	}
 }

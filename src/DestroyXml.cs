@@ -8,10 +8,8 @@ public class DestroyXml : MonoBehaviour
 		// On quit deletes every file in the save folder, a path relative to the working directory.
 		DirectoryInfo dir = new DirectoryInfo("Assets/Saves/");
 		FileInfo[] info = dir.GetFiles();
-		FileInfo[] array = info;
-		for (int i = 0; i < array.Length; i++)
+		foreach (FileInfo f in info)
 		{
-			FileInfo f = array[i];
 			File.Delete("Assets/Saves/" + f.Name);
 		}
 	}

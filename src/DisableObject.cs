@@ -10,10 +10,9 @@ public class DisableObject : MonoBehaviour
 	/// </summary>
 	private void ActionDisable()
 	{
-		string[] array = this.pComponents;
-		for (int i = 0; i < array.Length; i++)
+		foreach (string componentName in this.pComponents)
 		{
-			Behaviour b = base.GetComponent(array[i]) as Behaviour;
+			Behaviour b = GetComponent(componentName) as Behaviour;
 			if (b != null)
 			{
 				b.enabled = false;

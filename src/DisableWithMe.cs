@@ -17,14 +17,14 @@ public class DisableWithMe : MonoBehaviour
 		{
 			if (this.pObj[i] != null)
 			{
-				this.pObj[i].SetActive((!this.reverse) ? true : false);
+				this.pObj[i].SetActive(!this.reverse);
 			}
 		}
 		for (int i = 0; i < this.pScript.Length; i++)
 		{
 			if (this.pScript[i] != null)
 			{
-				this.pScript[i].enabled = ((!this.reverse) ? true : false);
+				this.pScript[i].enabled = !this.reverse;
 			}
 		}
 	}
@@ -35,14 +35,14 @@ public class DisableWithMe : MonoBehaviour
 		{
 			if (this.pObj[i] != null)
 			{
-				this.pObj[i].SetActive((!this.reverse) ? false : true);
+				this.pObj[i].SetActive(this.reverse);
 			}
 		}
 		for (int i = 0; i < this.pScript.Length; i++)
 		{
 			if (this.pScript[i] != null)
 			{
-				this.pScript[i].enabled = ((!this.reverse) ? false : true);
+				this.pScript[i].enabled = this.reverse;
 			}
 		}
 	}

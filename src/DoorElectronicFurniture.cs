@@ -33,7 +33,7 @@ public class DoorElectronicFurniture : DoorOpen
 
 	private Rangement pRangement;
 
-	private TouchScript.Gestures.PressGesture pGesture;
+	private PressGesture pGesture;
 
 	private AudioBank pbank;
 
@@ -41,17 +41,15 @@ public class DoorElectronicFurniture : DoorOpen
 	{
 		if (this.AnimationsTarget == null)
 		{
-			this.AnimationsTarget = base.gameObject;
+			this.AnimationsTarget = gameObject;
 		}
 		this.animator = this.AnimationsTarget.GetComponent<Animator>();
 		if (!this.IsOpen)
 		{
 			if (this.hideObjectWhenDoorIsClosed)
 			{
-				GameObject[] objectToHide = this.ObjectToHide;
-				for (int i = 0; i < objectToHide.Length; i++)
+				foreach (GameObject go in this.ObjectToHide)
 				{
-					GameObject go = objectToHide[i];
 					go.SetActive(false);
 				}
 			}
@@ -59,8 +57,8 @@ public class DoorElectronicFurniture : DoorOpen
 		}
 		// The collider that accepts objects is enabled only while the door is open.
 		this.pCollider.enabled = this.IsOpen;
-		this.pGesture = base.GetComponent<TouchScript.Gestures.PressGesture>();
-		this.pbank = base.transform.parent.GetComponent<AudioBank>();
+		this.pGesture = GetComponent<PressGesture>();
+		this.pbank = transform.parent.GetComponent<AudioBank>();
 	}
 
 	protected override void OnEnable()
@@ -85,17 +83,14 @@ public class DoorElectronicFurniture : DoorOpen
 		yield return new WaitForSeconds(0f);
 		if (this.hideObjectWhenDoorIsClosed)
 		{
-			GameObject[] objectToHide = this.ObjectToHide;
-			for (int i = 0; i < objectToHide.Length; i++)
+			foreach (GameObject go in this.ObjectToHide)
 			{
-				GameObject go = objectToHide[i];
 				go.SetActive(true);
 			}
 		}
 		this.IsOpen = true;
 		this.pCollider.enabled = this.IsOpen;
 		this.LockDoor = false;
-		yield break;
 	}
 
 	protected override IEnumerator Close()
@@ -115,10 +110,8 @@ public class DoorElectronicFurniture : DoorOpen
 			this.pbank.PlayAudioClipLooping(this.soundDuringAction);
 			if (this.hideObjectWhenDoorIsClosed)
 			{
-				GameObject[] objectToHide = this.ObjectToHide;
-				for (int i = 0; i < objectToHide.Length; i++)
+				foreach (GameObject go in this.ObjectToHide)
 				{
-					GameObject go = objectToHide[i];
 					go.SetActive(false);
 				}
 			}
@@ -127,7 +120,7 @@ public class DoorElectronicFurniture : DoorOpen
 			{
 				// When SetAnimationTouch drives the same trigger it is touched so its own state
 				// stays in step; otherwise the bool is flipped.
-				SetAnimationTouch pAnimTouch = base.GetComponent<SetAnimationTouch>();
+				SetAnimationTouch pAnimTouch = GetComponent<SetAnimationTouch>();
 				if (pAnimTouch != null && pAnimTouch.NameAnimationTrigger == this.SwapBoolAfterAnimation)
 				{
 					pAnimTouch.OnTouch();
@@ -143,14 +136,14 @@ public class DoorElectronicFurniture : DoorOpen
 			if (pObj != null && this.FxToSet != null)
 			{
 				// Transforming may replace pObj, so the effect attaches to the resulting object.
-				base.gameObject.GetComponent<FoodTransformer>().MagicFoodTransformer(ref pObj);
-				GameObject pFx = UnityEngine.Object.Instantiate(this.FxToSet) as GameObject;
+				gameObject.GetComponent<FoodTransformer>().MagicFoodTransformer(ref pObj);
+				GameObject pFx = Instantiate(this.FxToSet) as GameObject;
 				pFx.transform.parent = pObj.transform;
 				// Characters get the effect at their FX_Hit child; other objects get it just in
 				// front.
 				if (pObj.tag == "Player")
 				{
-					pFx.transform.position = pObj.transform.FindChild("FX_Hit").transform.position;
+					pFx.transform.position = pObj.transform.FindChild("FX_Hit").position;
 				}
 				else
 				{
@@ -165,6 +158,5 @@ public class DoorElectronicFurniture : DoorOpen
 		}
 		this.LockDoor = false;
 		this.pGesture.enabled = true;
-		yield break;
 	}
 }

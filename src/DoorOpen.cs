@@ -36,7 +36,7 @@ public class DoorOpen : Touchable
 		yield return new WaitForSeconds(delay);
 		foreach (GameObject go in ObjectToHide)
 		{
-			if ((bool)go)
+			if (go)
 			{
 				go.SetActive(true);
 			}
@@ -52,7 +52,7 @@ public class DoorOpen : Touchable
 		yield return new WaitForSeconds(delay);
 		foreach (GameObject go in ObjectToHide)
 		{
-			if ((bool)go)
+			if (go)
 			{
 				go.SetActive(false);
 			}
@@ -70,7 +70,7 @@ public class DoorOpen : Touchable
 		LockDoor = true;
 		foreach (GameObject go in ObjectToHide)
 		{
-			if ((bool)go)
+			if (go)
 			{
 				go.SetActive(false);
 			}

@@ -35,7 +35,7 @@ public class DoorWahingMachine : DoorOpen
 
 	private AudioSource pAudioSource;
 
-	private TouchScript.Gestures.PressGesture pGesture;
+	private PressGesture pGesture;
 
 	private GameObject pObj;
 
@@ -47,24 +47,22 @@ public class DoorWahingMachine : DoorOpen
 	{
 		if (this.AnimationsTarget == null)
 		{
-			this.AnimationsTarget = base.gameObject;
+			this.AnimationsTarget = gameObject;
 		}
 		this.animator = this.AnimationsTarget.GetComponent<Animator>();
-		this.pAudioSource = base.transform.parent.GetComponent<AudioSource>();
+		this.pAudioSource = transform.parent.GetComponent<AudioSource>();
 		if (!this.IsOpen)
 		{
 			if (this.hideObjectWhenDoorIsClosed)
 			{
-				GameObject[] objectToHide = this.ObjectToHide;
-				for (int i = 0; i < objectToHide.Length; i++)
+				foreach (GameObject go in this.ObjectToHide)
 				{
-					GameObject go = objectToHide[i];
 					go.SetActive(false);
 				}
 			}
 			this.IsOpen = false;
 		}
-		this.pGesture = base.GetComponent<TouchScript.Gestures.PressGesture>();
+		this.pGesture = GetComponent<PressGesture>();
 		this.pCollider.enabled = this.IsOpen;
 	}
 
@@ -76,7 +74,7 @@ public class DoorWahingMachine : DoorOpen
 		{
 			this.startRotation = false;
 			this.LockDoor = false;
-			base.StartCoroutine(this.Close());
+			StartCoroutine(this.Close());
 		}
 	}
 
@@ -86,17 +84,14 @@ public class DoorWahingMachine : DoorOpen
 		yield return new WaitForSeconds(0f);
 		if (this.hideObjectWhenDoorIsClosed)
 		{
-			GameObject[] objectToHide = this.ObjectToHide;
-			for (int i = 0; i < objectToHide.Length; i++)
+			foreach (GameObject go in this.ObjectToHide)
 			{
-				GameObject go = objectToHide[i];
 				go.SetActive(true);
 			}
 		}
 		this.IsOpen = true;
 		this.pCollider.enabled = this.IsOpen;
 		this.LockDoor = false;
-		yield break;
 	}
 
 	protected override IEnumerator Close()
@@ -125,10 +120,8 @@ public class DoorWahingMachine : DoorOpen
 			}
 			if (this.hideObjectWhenDoorIsClosed)
 			{
-				GameObject[] objectToHide = this.ObjectToHide;
-				for (int i = 0; i < objectToHide.Length; i++)
+				foreach (GameObject go in this.ObjectToHide)
 				{
-					GameObject go = objectToHide[i];
 					go.SetActive(false);
 				}
 			}
@@ -143,11 +136,11 @@ public class DoorWahingMachine : DoorOpen
 			}
 			if (this.pObj != null && this.FxToSet != null)
 			{
-				GameObject pFx = UnityEngine.Object.Instantiate(this.FxToSet) as GameObject;
+				GameObject pFx = Instantiate(this.FxToSet) as GameObject;
 				pFx.transform.parent = this.pObj.transform;
 				if (this.pObj.tag == "Player")
 				{
-					pFx.transform.position = this.pObj.transform.FindChild("FX_Hit").transform.position;
+					pFx.transform.position = this.pObj.transform.FindChild("FX_Hit").position;
 				}
 				else
 				{
@@ -163,7 +156,6 @@ public class DoorWahingMachine : DoorOpen
 		}
 		this.LockDoor = false;
 		this.pGesture.enabled = true;
-		yield break;
 	}
 
 	private void Update()

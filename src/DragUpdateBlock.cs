@@ -17,23 +17,23 @@ public class DragUpdateBlock : MonoBehaviour
 
 	private void OnEnable()
 	{
-		base.GetComponent<SimplePanGesture>().StateChanged += new EventHandler<GestureStateChangeEventArgs>(this.flickedHandler);
+		GetComponent<SimplePanGesture>().StateChanged += this.flickedHandler;
 	}
 
 	private void OnDisable()
 	{
 		// Unsubscribing with a new delegate works because delegates to the same method on the same
 		// object compare equal.
-		base.GetComponent<SimplePanGesture>().StateChanged -= new EventHandler<GestureStateChangeEventArgs>(this.flickedHandler);
+		GetComponent<SimplePanGesture>().StateChanged -= this.flickedHandler;
 	}
 
 	private void flickedHandler(object sender, EventArgs e)
 	{
-		SimplePanGesture gesture = base.GetComponent<SimplePanGesture>();
-		if (gesture.State == Gesture.GestureState.Began && base.transform.parent != null)
+		SimplePanGesture gesture = GetComponent<SimplePanGesture>();
+		if (gesture.State == Gesture.GestureState.Began && transform.parent != null)
 		{
 			// Moves up one level, to the grandparent, not to the root.
-			base.transform.parent = base.transform.parent.parent;
+			transform.parent = transform.parent.parent;
 		}
 	}
 }

@@ -19,9 +19,9 @@ public class EnableObjectWithCharacter : MonoBehaviour
 		{
 			go.SetActive(false);
 		}
-		foreach (GameObject go2 in this.pObjOther)
+		foreach (GameObject go in this.pObjOther)
 		{
-			go2.SetActive(true);
+			go.SetActive(true);
 		}
 	}
 
@@ -31,15 +31,15 @@ public class EnableObjectWithCharacter : MonoBehaviour
 		{
 			go.SetActive(pChar == "Cochon");
 		}
-		foreach (GameObject go2 in this.pObjOther)
+		foreach (GameObject go in this.pObjOther)
 		{
-			go2.SetActive(pChar != "Cochon");
+			go.SetActive(pChar != "Cochon");
 		}
 	}
 
 	private void CharacterEnter()
 	{
-		base.StartCoroutine(this.Delay());
+		StartCoroutine(this.Delay());
 	}
 
 	private IEnumerator Delay()
@@ -48,6 +48,5 @@ public class EnableObjectWithCharacter : MonoBehaviour
 		// is read.
 		yield return new WaitForFixedUpdate();
 		this.SwitchObjects(this.characterInteraction.transform.GetChild(0).name);
-		yield break;
 	}
 }

@@ -15,7 +15,7 @@ public class EnableOnTouch : Touchable
 		{
 			// Removes only this component, so later touches do nothing while the target stays
 			// active.
-			UnityEngine.Object.Destroy(this);
+			Destroy(this);
 		}
 	}
 }

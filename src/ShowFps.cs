@@ -19,7 +19,7 @@ public class ShowFps : MonoBehaviour
 
 	private void Start()
 	{
-		base.StartCoroutine(this.UpdateFps());
+		StartCoroutine(this.UpdateFps());
 		this.pTime = Time.time;
 	}
 
@@ -44,7 +44,7 @@ public class ShowFps : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.1f);
 		// Frames counted over the elapsed time; 6 frames in 0.1 s gives 60 fps.
-		this.lastValue = (float)this.count / (Time.time - this.pTime);
+		this.lastValue = this.count / (Time.time - this.pTime);
 		if (this.lastValue < this.minValue)
 		{
 			this.minValue = this.lastValue;
@@ -52,7 +52,6 @@ public class ShowFps : MonoBehaviour
 		this.count = 0;
 		this.pTime = Time.time;
 		// Restarts itself instead of looping, giving one measurement per 0.1 s.
-		base.StartCoroutine(this.UpdateFps());
-		yield break;
+		StartCoroutine(this.UpdateFps());
 	}
 }

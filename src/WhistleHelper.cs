@@ -9,12 +9,12 @@ public class WhistleHelper : MonoBehaviour
 		// as if tapped; throws when no character exists.
 		if (GUI.Button(new Rect(200f, 5f, 75f, 25f), "Whistle"))
 		{
-			CharacterAnimationManager[] array = UnityEngine.Object.FindObjectsOfType(typeof(CharacterAnimationManager)) as CharacterAnimationManager[];
+			CharacterAnimationManager[] characters = FindObjectsOfType(typeof(CharacterAnimationManager)) as CharacterAnimationManager[];
 			// Placed at twice the camera height, keeping its own depth.
-			array[0].gameObject.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y * 2f, array[0].gameObject.transform.position.z);
-			array[0].gameObject.GetComponent<CharacterAnimationManager>().Play("ENTER");
-			array[0].gameObject.SendMessage("MouseDown");
-			array[0].gameObject.SendMessage("MouseUp");
+			characters[0].gameObject.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y * 2f, characters[0].gameObject.transform.position.z);
+			characters[0].Play("ENTER");
+			characters[0].gameObject.SendMessage("MouseDown");
+			characters[0].gameObject.SendMessage("MouseUp");
 		}
 	}
 }
