@@ -21,7 +21,7 @@ public class ChangeLight : Touchable
 	
 	private float t 						= 0;
 	
-	private LightDetector pComp 			= null;
+	private LightDetector pDetector 			= null;
 	
 	public EMouvement LightSt 
 	{ 
@@ -168,9 +168,9 @@ public class ChangeLight : Touchable
 				lightSt = EMouvement.TurnOff;
 		}
 		ChangeGameObjectColor(roomsObjects, Color.Lerp(pColorTarget2, pColorTarget1, rapport));
-		if (pComp != null && pComp.TemporyObjects != null)
+		if (pDetector != null && pDetector.TemporyObjects != null)
 		{
-			ChangeColorWithLight(pComp.TemporyObjects);
+			ChangeColorWithLight(pDetector.TemporyObjects);
 		}
 		
 		// Storage in this list stays at day colour after the room tint, whatever the lamp state.
@@ -228,6 +228,6 @@ public class ChangeLight : Touchable
 	void Start ()
 	{
 		// Looks for the detector under the parent, so the lamp must have a parent.
-		pComp = transform.parent.GetComponentInChildren<LightDetector>();
+		pDetector = transform.parent.GetComponentInChildren<LightDetector>();
 	}
 }

@@ -229,11 +229,11 @@ public class CharacterAnimationManager : MonoBehaviour
 		// house exterior.
 		if(this.gameObject.layer == layerInside)
 		{
-			hit = Physics2D.Raycast((Vector2)transform.position,-Vector2.up, 50.0f, layerMaskInside);
+			hit = Physics2D.Raycast(transform.position,-Vector2.up, 50.0f, layerMaskInside);
 		} 
 		else
 		{
-			hit = Physics2D.Raycast((Vector2)transform.position, -Vector2.up, 50.0f, layerMaskOutside);
+			hit = Physics2D.Raycast(transform.position, -Vector2.up, 50.0f, layerMaskOutside);
 		}
 		if(hit.collider!=null)
 		{
@@ -255,11 +255,11 @@ public class CharacterAnimationManager : MonoBehaviour
 				//Alway try to be on a specific floor types
 				if (LayerMask.LayerToName(this.gameObject.layer).Contains("Inside"))
 				{
-					FloorID = 1;
+					FloorID = (int)Floor.HouseInside;
 				}
 				else if(hit.transform.name == "Mud")
 				{
-					FloorID = 3;
+					FloorID = (int)Floor.Mud;
 				}
 				animator.SetInteger("FloorType",FloorID);
 			}
@@ -434,7 +434,7 @@ public class CharacterAnimationManager : MonoBehaviour
 		//remove the hat currently on characters head
 		if(currentHat != null)
 		{
-			currentHat.transform.transform.parent = transform.parent;
+			currentHat.transform.parent = transform.parent;
 			currentHat.SetActive(true);
 			currentHat.GetComponent<SpriteRenderer>().enabled = true;
 			currentHat.rigidbody2D.isKinematic = false;
@@ -536,7 +536,7 @@ public class CharacterAnimationManager : MonoBehaviour
 		bool foodTried = false;
 		
 		//Bathroom case : player cannot do anything
-		if (FloorID == 5)
+		if (FloorID == (int)Floor.Bathroom)
 		{
 			return;
 		}

@@ -33,10 +33,10 @@ public class CharacterAnimationRayCast : MonoBehaviour {
 					// Only characters on the CharacterOutside layer under the ray react.
 					if(hit.transform.gameObject.layer == characterOutsideLayer)
 					{
-						CharacterAnimationManager characterInteraction = hit.transform.gameObject.GetComponent<CharacterAnimationManager>();
-						if(characterInteraction != null)
+						CharacterAnimationManager characterAnim = hit.transform.gameObject.GetComponent<CharacterAnimationManager>();
+						if(characterAnim != null)
 						{
-							characterInteraction.Play(animationName);
+							characterAnim.Play(animationName);
 						}
 					}
 			}

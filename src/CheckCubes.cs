@@ -22,7 +22,7 @@ public class CheckCubes : MonoBehaviour {
 	private GameObject GiftStd;
 	[SerializeField]
 	private Sprite[] GiftPaperList;
-	int n = 0;
+	int presentIndex = 0;
 
 	void Update () 
 	{
@@ -46,8 +46,8 @@ public class CheckCubes : MonoBehaviour {
 		CurrentGift.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = GiftPaperList[Random.Range(0,GiftPaperList.Length)];
 		InstantiatorOfDistributor InstGift = CurrentGift.GetComponent<InstantiatorOfDistributor>();
 		InstGift.ObjectsInside = new List<GameObject>(); 
-		// n is never changed, so the first present is always used.
-		InstGift.ObjectsInside.Add(PresentList[n]);
+		// presentIndex is never changed, so the first present is always used.
+		InstGift.ObjectsInside.Add(PresentList[presentIndex]);
 		if(GiftDistributor.ObjectsInside == null)
 		{
 			GiftDistributor.ObjectsInside = new List<GameObject>();

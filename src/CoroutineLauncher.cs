@@ -8,7 +8,7 @@ public class CoroutineLauncher : MonoBehaviour
 {
 	private void Awake()
 	{
-		GSeason.Instance.pReserve = this;
+		GSeason.Instance.pCoroutineLauncher = this;
 	}
 
 	public void CSwitchColorSkyBox(Color from, Color to)

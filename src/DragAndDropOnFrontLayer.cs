@@ -8,7 +8,7 @@ public class DragAndDropOnFrontLayer : MonoBehaviour {
         private string initSortingLayerName;
         public void OnEnable()
         {
-            gameObject.GetComponent<TouchScript.Gestures.Simple.SimplePanGesture>().Panned += PanStartedHandler;
+            gameObject.GetComponent<TouchScript.Gestures.Simple.SimplePanGesture>().Panned += PannedHandler;
             gameObject.GetComponent<TouchScript.Gestures.Simple.SimplePanGesture>().PanCompleted += HandlePanCompleted;
             // The layer is captured at enable. If it changes later without a re-enable, the older
             // value is restored.
@@ -26,11 +26,11 @@ public class DragAndDropOnFrontLayer : MonoBehaviour {
         /// </summary>
         public void OnDisable()
         {
-            gameObject.GetComponent<TouchScript.Gestures.Simple.SimplePanGesture>().Panned -= PanStartedHandler;
+            gameObject.GetComponent<TouchScript.Gestures.Simple.SimplePanGesture>().Panned -= PannedHandler;
             gameObject.GetComponent<TouchScript.Gestures.Simple.SimplePanGesture>().PanCompleted -= HandlePanCompleted;
         }
  
-        public void PanStartedHandler(object sender, System.EventArgs e)
+        public void PannedHandler(object sender, System.EventArgs e)
         {
             gameObject.SetLayerRecursive("UI");
         }

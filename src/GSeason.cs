@@ -89,7 +89,7 @@ public class GSeason
             return instance;
         }
     }
-    public CoroutineLauncher pReserve;
+    public CoroutineLauncher pCoroutineLauncher;
     private ESeason currentSeason;
     public ESeason CurrentSeason
     {
@@ -114,8 +114,8 @@ public class GSeason
             if (value != isNight)
             {
                 isNight = value;
-                // pReserve must be assigned before IsNight changes, since the sky fade runs
-                // through it.
+                // pCoroutineLauncher must be assigned before IsNight changes, since the sky fade
+                // runs through it.
                 ChangeAmbiantLight();
             }
         }
@@ -134,7 +134,7 @@ public class GSeason
     {
         if (isNight)
         {
-            pReserve.CSwitchColorSkyBox(SkyboxDay, SkyboxNight);
+            pCoroutineLauncher.CSwitchColorSkyBox(SkyboxDay, SkyboxNight);
             foreach (NightByBlocks pB in blocksNightManager)
             {
                 pB.SwitchColor(LightOutsideByNight);
@@ -152,7 +152,7 @@ public class GSeason
         }
         else
         {
-            pReserve.CSwitchColorSkyBox(SkyboxNight, SkyboxDay);
+            pCoroutineLauncher.CSwitchColorSkyBox(SkyboxNight, SkyboxDay);
             foreach (NightByBlocks pB in blocksNightManager)
             {
                 pB.SwitchColor(LightByDay);
@@ -174,11 +174,11 @@ public class GSeason
 
         if (isNight)
         {
-            pReserve.CSwitchColorSkyBox(pSkyNight, SkyboxNight);
+            pCoroutineLauncher.CSwitchColorSkyBox(pSkyNight, SkyboxNight);
         }
         else
         {
-            pReserve.CSwitchColorSkyBox(pSkyDay, SkyboxDay);
+            pCoroutineLauncher.CSwitchColorSkyBox(pSkyDay, SkyboxDay);
         }
 
         for (int pI = 0; pI < objectChangingWithSeason.Count;pI++) 
@@ -204,8 +204,8 @@ public class GSeason
     /// </summary>
     public void GetNewColors()
     {
-        SkyColorContainor pTmp = null;
-        XmlSerializer pN = new XmlSerializer(typeof(SkyColorContainor));
+        SkyColorContainor pColors = null;
+        XmlSerializer pSerializer = new XmlSerializer(typeof(SkyColorContainor));
         if (pFile == null)
         {
             pFile = Resources.Load(path) as TextAsset;
@@ -214,18 +214,18 @@ public class GSeason
         // The resource loads only once and is then reused from pFile.
         MemoryStream pStream = new MemoryStream(pFile.bytes);
         XmlReader pReader = XmlReader.Create(pStream);
-        pTmp = pN.Deserialize(pReader) as SkyColorContainor;
+        pColors = pSerializer.Deserialize(pReader) as SkyColorContainor;
 
         // Example: Autumn (2) reads entries 14 to 20.
         int pIndex = (7 * (int)currentSeason);
 
-        SkyboxDay = pTmp.SkyColors[pIndex++];
-        SkyboxNight = pTmp.SkyColors[pIndex++];
-        LightByDay = pTmp.SkyColors[pIndex++];
-        LightOutsideByNight = pTmp.SkyColors[pIndex++];
-        objectWithoutLight = pTmp.SkyColors[pIndex++];
-        characterWithoutLight = pTmp.SkyColors[pIndex++];
-        HouseWithoutLight = pTmp.SkyColors[pIndex++];
+        SkyboxDay = pColors.SkyColors[pIndex++];
+        SkyboxNight = pColors.SkyColors[pIndex++];
+        LightByDay = pColors.SkyColors[pIndex++];
+        LightOutsideByNight = pColors.SkyColors[pIndex++];
+        objectWithoutLight = pColors.SkyColors[pIndex++];
+        characterWithoutLight = pColors.SkyColors[pIndex++];
+        HouseWithoutLight = pColors.SkyColors[pIndex++];
     }
     public void ReferenceNewBlock(NightByBlocks pTarget)
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class LightDetector : MonoBehaviour {
 	
-  private ChangeLight pComp;
+  private ChangeLight pChangeLight;
   private List<GameObject> temporyObjects;
 
   public List<GameObject> TemporyObjects {
@@ -11,14 +11,14 @@ public class LightDetector : MonoBehaviour {
   }
 
   public ChangeLight changeLight {
-    get { return pComp; }
+    get { return pChangeLight; }
   }
 
 
   // Use this for initialization
   private void Start () {
     // ChangeLight is searched from the parent down, so the detector needs a parent.
-    pComp = transform.parent.GetComponentInChildren<ChangeLight>();
+    pChangeLight = transform.parent.GetComponentInChildren<ChangeLight>();
 
     if(temporyObjects == null)
       temporyObjects = new List<GameObject>();
@@ -55,7 +55,7 @@ public class LightDetector : MonoBehaviour {
     // colour to the daylight value.
     objCompo.Room = this;
 
-    pComp.ChangeColorWithLight(pObj);
+    pChangeLight.ChangeColorWithLight(pObj);
     temporyObjects.Add(pObj);
   }
 
@@ -64,17 +64,17 @@ public class LightDetector : MonoBehaviour {
     // Sets the colour back to the current daylight value.
     temporyObjects.Remove(pGo);
     ///On a sortit l'object
-    pComp.OnChange(pGo, GSeason.Instance.LightByDay);
+    pChangeLight.OnChange(pGo, GSeason.Instance.LightByDay);
   }
 
   ///On refresh tous les objects qui sont dans la room
   public void Refresh() {
-    pComp.ChangeColorWithLight(temporyObjects);
+    pChangeLight.ChangeColorWithLight(temporyObjects);
   }
 
   //On refresh un seul objet
   public void Refresh( GameObject pGo ){
-    pComp.ChangeColorWithLight(pGo);
+    pChangeLight.ChangeColorWithLight(pGo);
   }
   
 }

@@ -167,19 +167,19 @@ public class MiniGameLauncherTouch : ExtendedTouchable
             objectToEnable[1].SetActive(false);
             objectToEnable[2].SetActive(false);
             objectToEnable[selecIgloo].SetActive(true);
-            selecIgloo = (selecIgloo += 1) % objectToEnable.Length;
+            selecIgloo = (selecIgloo + 1) % objectToEnable.Length;
             MiniGameData.Instance.pDatas.Clear();
         }
         else if (challengeName == "Dino")
         {
             StartCoroutine(Spawner(0));
-            selecDino = (selecDino += 1) % objectToEnable.Length;
+            selecDino = (selecDino + 1) % objectToEnable.Length;
         }
         else if (challengeName == "Table")
         {
             StartCoroutine(Spawner(0));
             objectToEnable2.SetActive(true);
-            selecTable = (selecTable += 1) % objectToEnable.Length;
+            selecTable = (selecTable + 1) % objectToEnable.Length;
         }
         else if (challengeName == "VoitureSale")
         {
@@ -222,7 +222,7 @@ public class MiniGameLauncherTouch : ExtendedTouchable
             objectToEnable[(int)MiniGameData.Instance.pDatas[0]].SetActive(true);
             MiniGameData.Instance.pDatas.Clear();
             // Wraps at a fixed 5 rather than the array length.
-            selecTable = (selecTable += 1) % 5;
+            selecTable = (selecTable + 1) % 5;
         }
         challengeDone = false;
     }
@@ -294,7 +294,7 @@ public class MiniGameLauncherTouch : ExtendedTouchable
 			// with its block.
 			while(parent != null && parent.GetComponent<NightByBlocks>() == null)
             {
-                parent = parent.transform.parent;
+                parent = parent.parent;
             }
 			if(parent)
 			{

@@ -52,7 +52,6 @@ public class VegetableElasticDrag : ExtendedTouchable
         originalGravityScale = rigidbody2D.gravityScale;
 
         GetComponent<Transformer2D>().enabled = false;
-        GetComponent<Transformer2D>().enabled = false;
 
         collider2D.isTrigger = true;
 

@@ -61,7 +61,7 @@ public class VegetablePoper : Rangement {
 		// Searches up the hierarchy for the owning block. The block later receives every spawned
 		// vegetable.
 		if(currentBlock==null){
-			for(Transform t=transform;currentBlock==null && t!=null;t=t.transform.parent){
+			for(Transform t=transform;currentBlock==null && t!=null;t=t.parent){
 				currentBlock=GetComponentInParent<NightByBlocks>();
 			}
 		}
@@ -177,9 +177,9 @@ public class VegetablePoper : Rangement {
 	/// </summary>
 	IEnumerator WaitForGrowing(){
 		yield return new WaitForSeconds(delayFromNothingToSeed);
-		foreach(GameObject ppGO in disableAfterPop){
-			if(ppGO!=null){
-				ppGO.SetActive(true);
+		foreach(GameObject go in disableAfterPop){
+			if(go!=null){
+				go.SetActive(true);
 			}
 		}
 		sprite.enabled=true;
