@@ -1,4 +1,4 @@
-// Group C: the characters (C1-C10) and the rules they rest on.
+// The characters and the rules they rest on.
 using System;
 using System.Collections.Generic;
 using TouchScript.Behaviors;
@@ -134,7 +134,7 @@ public class CharacterTests
 	static string Sorting(CharacterAnimationManager c) => c.transform.GetChild(1).renderer.sortingLayerName;
 
 	[Fact]
-	public void C1_PressDragAndRelease()
+	public void PressDragAndRelease()
 	{
 		New();
 		var c = Char("Lapin", 0);
@@ -177,7 +177,7 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void C2_FoodDroppedOnACharacterIsEaten()
+	public void FoodDroppedOnACharacterIsEaten()
 	{
 		New();
 		var c = Char("Lapin", 0);
@@ -212,7 +212,7 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void C3_EquipHatInstrumentToolAndCarry()
+	public void EquipHatInstrumentToolAndCarry()
 	{
 		New();
 		var c = Char("Lapin", 0);
@@ -229,7 +229,7 @@ public class CharacterTests
 		var broom = Item("Broom", "Tool", Vector3.zero);
 		Host.Run(2);
 		Assert.Equal((int)Tools.Broom, Int(c, "ToolID"));
-		Assert.Equal(0, Int(c, "InstrumentID"));
+		Assert.Equal((int)MusicalInstrument.None, Int(c, "InstrumentID"));
 		Assert.Equal(block.transform, guitar.transform.parent);
 		Assert.Null(guitar.GetComponent<ObjectAttach>().Owner);
 
@@ -246,7 +246,7 @@ public class CharacterTests
 		Assert.False(c.animator.GetBool("HaveStuff"));
 		Assert.Equal(block.transform, crown.transform.parent);
 		Assert.False(c.RefHat.renderer.enabled);
-		Assert.Equal(0, Int(c, "CostumeID"));
+		Assert.Equal((int)Hat.None, Int(c, "CostumeID"));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -264,13 +264,13 @@ public class CharacterTests
 		Assert.Equal(a.RefHat.transform, crown.transform.parent);
 		Assert.Equal("", b.GetEquipementName() + b.GetCostumeName());
 		b.TriggerBack(guitar.transform.GetChild(0).gameObject);
-		Assert.Equal(0, Int(b, "InstrumentID"));
+		Assert.Equal((int)MusicalInstrument.None, Int(b, "InstrumentID"));
 		Scene.Tap(b.gameObject);
 		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
-	public void C4_FurnitureSeatsTheCharacterUntilPickedUp()
+	public void FurnitureSeatsTheCharacterUntilPickedUp()
 	{
 		New();
 		var c = Char("Cochon", -3);
@@ -308,7 +308,7 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void C5_FridgeAndMicrowaveStoreTheCharacter()
+	public void FridgeAndMicrowaveStoreTheCharacter()
 	{
 		New();
 		var c = Char("Lapin", 0);
@@ -352,7 +352,7 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void C6_FloorWaterAndMud()
+	public void FloorWaterAndMud()
 	{
 		New();
 		var c = Char("Lapin", 0, 2);
@@ -370,7 +370,7 @@ public class CharacterTests
 		lawn.SetActive(false);
 		Ground("Mud");
 		Host.Step();
-		Assert.Equal(3, Int(c, "FloorType"));
+		Assert.Equal((int)Floor.Mud, Int(c, "FloorType"));
 
 		var water = Scene.Box("Pond", V(0, 2), 1);
 		water.tag = "Water";
@@ -394,7 +394,7 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void C7_UIGameWhistlesCharactersBack()
+	public void UIGameWhistlesCharactersBack()
 	{
 		New();
 		var c = Char("Lapin", 0);
@@ -438,7 +438,7 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void C8_OpenHouseTakesThingsInside()
+	public void OpenHouseTakesThingsInside()
 	{
 		New();
 		var c = Char("Lapin", -4);
@@ -487,7 +487,7 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void C9_FoodInRangeAndPlantEats()
+	public void FoodInRangeAndPlantEats()
 	{
 		New();
 		var c = Char("Lapin", 0);
@@ -515,7 +515,7 @@ public class CharacterTests
 	}
 
 	[Fact]
-	public void C10_MusicAndAnimationHelpers()
+	public void MusicAndAnimationHelpers()
 	{
 		New();
 		var c = Char("Lapin", 0);

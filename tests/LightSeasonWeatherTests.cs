@@ -1,4 +1,4 @@
-// Group E of JOBS.md: clock, room light, season change, weather; and the rules they rest on.
+// Clock, room light, season change, weather; and the rules they rest on.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -59,7 +59,7 @@ public class LightSeasonWeatherTests
 	}
 
 	[Fact]
-	public void E1_TimeSwitchTogglesNight()
+	public void TimeSwitchTogglesNight()
 	{
 		Camera cam = Scene.New();
 		Launcher();
@@ -92,7 +92,7 @@ public class LightSeasonWeatherTests
 	}
 
 	[Fact]
-	public void E2_RoomLight()
+	public void RoomLight()
 	{
 		Scene.New();
 		Launcher();
@@ -142,7 +142,7 @@ public class LightSeasonWeatherTests
 	}
 
 	[Fact]
-	public void E3_SeasonChange()
+	public void SeasonChange()
 	{
 		Scene.New();
 		Launcher();
@@ -198,7 +198,7 @@ public class LightSeasonWeatherTests
 	}
 
 	[Fact]
-	public void E4_Weather()
+	public void Weather()
 	{
 		Scene.New();
 		Launcher();

@@ -1,4 +1,4 @@
-// Groups A and B: the menu and the start of the game, the village and its camera
+// The menu and the start of the game, the village and its camera
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -115,7 +115,7 @@ public class MenuAndVillageTests
 	}
 
 	[Fact]
-	public void A1_PlayFadesFromTheMenuIntoTheLevel()
+	public void PlayFadesFromTheMenuIntoTheLevel()
 	{
 		GameObject[] o = Play();
 		Assert.Equal(new[] { "Scene1" }, LoadedLevels);
@@ -132,7 +132,7 @@ public class MenuAndVillageTests
 	}
 
 	[Fact]
-	public void A2_ExitShowsTheMenuAgain()
+	public void ExitShowsTheMenuAgain()
 	{
 		GameObject[] o = Play();
 		UnityEngine.Object.FindObjectOfType<UIGame>().OnExit();
@@ -143,7 +143,7 @@ public class MenuAndVillageTests
 	}
 
 	[Fact]
-	public void A3_EscapeTogglesThePopupAndQuitEmptiesTheSaves()
+	public void EscapeTogglesThePopupAndQuitEmptiesTheSaves()
 	{
 		New();
 		GameObject pop = Make("Popup", null), a = new GameObject("A"), b = new GameObject("B"), q = Make("Quit", null, typeof(QuitGame_Amazon), typeof(DestroyXml));
@@ -170,7 +170,7 @@ public class MenuAndVillageTests
 	}
 
 	[Fact]
-	public void A4_RatePromptFiveSecondsIntoTheFifthLaunch()
+	public void RatePromptFiveSecondsIntoTheFifthLaunch()
 	{
 		string old = PersistentDataPath;
 		PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
@@ -196,7 +196,7 @@ public class MenuAndVillageTests
 	}
 
 	[Fact]
-	public void A5_TextInTheSystemLanguageElseEnglish()
+	public void TextInTheSystemLanguageElseEnglish()
 	{
 		New();
 		GameObject go = Make("Title", null, typeof(Text), typeof(LangSwitchString));
@@ -215,7 +215,7 @@ public class MenuAndVillageTests
 	}
 
 	[Fact]
-	public void A6_InAppPopupShowsThePackAndBlocksStayLocked()
+	public void InAppPopupShowsThePackAndBlocksStayLocked()
 	{
 		New();
 		GameObject p = Make("Popup", null, typeof(PopupInAppManager)), block = Make("Block", null, typeof(MenuBlockInAppManager));
@@ -234,7 +234,7 @@ public class MenuAndVillageTests
 	}
 
 	[Fact]
-	public void B1_BlocksRingFollowsTheCamera()
+	public void BlocksRingFollowsTheCamera()
 	{
 		New().enabled = false;
 		var bm = Level();
@@ -267,7 +267,7 @@ public class MenuAndVillageTests
 	}
 
 	[Fact]
-	public void B2_PanScrollsTheCameraWithInertia()
+	public void PanScrollsTheCameraWithInertia()
 	{
 		var bm = Village();
 		Transform cam = Camera.main.transform, bg = C<BackGroundMovement>(bm.gameObject).background;
@@ -284,7 +284,7 @@ public class MenuAndVillageTests
 	}
 
 	[Fact]
-	public void B3_ReleaseOnASignTakesTheCameraToTheHouse()
+	public void ReleaseOnASignTakesTheCameraToTheHouse()
 	{
 		var bm = Village();
 		GameObject sign = Box("Sign", Vector3.down * 3, 1, typeof(SetCameraHomeDest));
@@ -302,7 +302,7 @@ public class MenuAndVillageTests
 	}
 
 	[Fact]
-	public void B4_AnObjectHeldAtTheEdgeScrollsTheCamera()
+	public void AnObjectHeldAtTheEdgeScrollsTheCamera()
 	{
 		var bm = Village();
 		Transform cam = Camera.main.transform;
@@ -340,7 +340,7 @@ public class MenuAndVillageTests
 	}
 
 	[Fact]
-	public void B5_DoubleTapZoomsOutThenBackIn()
+	public void DoubleTapZoomsOutThenBackIn()
 	{
 		Camera cam = New();
 		GameObject go = Box("Village", Vector3.zero, 20, typeof(TapGesture), typeof(TocTocToc));
@@ -357,7 +357,7 @@ public class MenuAndVillageTests
 	}
 
 	[Fact]
-	public void B6_ObjectsPinnedToTheViewport()
+	public void ObjectsPinnedToTheViewport()
 	{
 		Camera cam = New();
 		GameObject a = Make("Side", null, typeof(BoxCollider2D), typeof(PositionOnScreen)), b = Make("Edge", null, typeof(BoxCollider2D), typeof(PositionOnScreen2)),
@@ -381,7 +381,7 @@ public class MenuAndVillageTests
 	}
 
 	[Fact]
-	public void B7_WheelCarriesItsBlocksAndSnaps()
+	public void WheelCarriesItsBlocksAndSnaps()
 	{
 		New();
 		GameObject wheel = Make("Wheel", null, typeof(PlaceBlocks)), shelf = Make("Shelf", null), blk = O("Block", O("Slot", shelf), typeof(BoxCollider2D), typeof(SimplePanGesture), typeof(DragUpdateBlock));

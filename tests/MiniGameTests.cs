@@ -1,4 +1,4 @@
-// Group F: mini-game round trips from the launchers, vehicles, tyre swing.
+// Mini-game round trips from the launchers, vehicles, tyre swing.
 using System.Linq;
 using TouchScript.Gestures;
 using UnityEngine;

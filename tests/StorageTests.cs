@@ -1,4 +1,4 @@
-// Group D of JOBS.md: storage, doors, appliances, garden, bin and slots.
+// Storage, doors, appliances, garden, bin and slots.
 using System;
 using System.Collections.Generic;
 using TouchScript.Behaviors;
@@ -90,7 +90,7 @@ public class StorageTests
 	}
 
 	[Fact]
-	public void D1_StorageFilledAtStartTakesDropsUntilFullAndReleasesOnDrag()
+	public void StorageFilledAtStartTakesDropsUntilFullAndReleasesOnDrag()
 	{
 		Scene.New();
 		NightByBlocks block = Block();
@@ -155,7 +155,7 @@ public class StorageTests
 	}
 
 	[Fact]
-	public void D2_DoorTogglesAfterDelayAndHidesWhenClosed()
+	public void DoorTogglesAfterDelayAndHidesWhenClosed()
 	{
 		Scene.New();
 		GameObject shelf = On(Scene.Make("Shelf", null));
@@ -199,7 +199,7 @@ public class StorageTests
 	}
 
 	[Fact]
-	public void D3_ApplianceCooksTheStoredItem()
+	public void ApplianceCooksTheStoredItem()
 	{
 		Scene.New();
 		NightByBlocks block = Block();
@@ -256,7 +256,7 @@ public class StorageTests
 	}
 
 	[Fact]
-	public void D4_WashingMachineSpinsThreeSecondsAndRestartsAfterADisable()
+	public void WashingMachineSpinsThreeSecondsAndRestartsAfterADisable()
 	{
 		Scene.New();
 		NightByBlocks block = Block();
@@ -326,7 +326,7 @@ public class StorageTests
 	}
 
 	[Fact]
-	public void D5_VegetableStretchesPopsAndRegrowsSoonerWhenWatered()
+	public void VegetableStretchesPopsAndRegrowsSoonerWhenWatered()
 	{
 		Scene.New();
 		NightByBlocks block = Block();
@@ -393,7 +393,7 @@ public class StorageTests
 	}
 
 	[Fact]
-	public void D6_BinSwallowsDroppedFoodAndJetableRepops()
+	public void BinSwallowsDroppedFoodAndJetableRepops()
 	{
 		Scene.New();
 		GameObject bin = Scene.Box("Bin", Vector3.zero, 2, typeof(Animator), typeof(Jeter));
@@ -424,7 +424,7 @@ public class StorageTests
 	}
 
 	[Fact]
-	public void D7_SlotSeatsAllowedObjectsAndClipRestsOnTheBottom()
+	public void SlotSeatsAllowedObjectsAndClipRestsOnTheBottom()
 	{
 		Scene.New();
 		// Slot and shelf on a (dynamic) body, or the kinematic objects they hold could not leave them.

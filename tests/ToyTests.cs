@@ -1,4 +1,4 @@
-// Group G of JOBS.md: toys and touch feedback, each driven through the stand-in host.
+// Toys and touch feedback, each driven through the stand-in host.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -48,7 +48,7 @@ public class ToyTests
 	}
 
 	[Fact]
-	public void G1_TouchCafeAndAudio()
+	public void TouchCafeAndAudio()
 	{
 		Scene.New();
 		AudioClip a = Clip("a"), b = Clip("b");
@@ -104,7 +104,7 @@ public class ToyTests
 	}
 
 	[Fact]
-	public void G2_WallpaperSwitchAndMover()
+	public void WallpaperSwitchAndMover()
 	{
 		Scene.New();
 		GameObject wall = Toy("Wall", -4, 0, typeof(ChangeWallpapers), typeof(SpriteRenderer));
@@ -150,7 +150,7 @@ public class ToyTests
 	}
 
 	[Fact]
-	public void G3_ChristmasTreeGift()
+	public void ChristmasTreeGift()
 	{
 		Scene.New();
 		Sprite[] deco = { Spr(), Spr(), Spr() }, paper = { Spr(), Spr(), Spr() }, torn = { Spr(), Spr(), Spr() };
@@ -208,7 +208,7 @@ public class ToyTests
 	}
 
 	[Fact]
-	public void G4_CubeTotem()
+	public void CubeTotem()
 	{
 		Scene.New();
 		GameObject totem = On(Make("Totem", 0, 0, typeof(AwakeTotems)));
@@ -281,7 +281,7 @@ public class ToyTests
 	}
 
 	[Fact]
-	public void G5_SnowmanFromTwoBalls()
+	public void SnowmanFromTwoBalls()
 	{
 		Scene.New();
 		GameObject man = Make("Snowman", 0, 2);
@@ -308,7 +308,7 @@ public class ToyTests
 	}
 
 	[Fact]
-	public void G6_CafeTakesAwaitedItems()
+	public void CafeTakesAwaitedItems()
 	{
 		Scene.New();
 		GameObject cafe = Toy("Cafe", 0, 0, typeof(InteractWithSpecificItem), typeof(ScriptCafe2), typeof(Animator));
@@ -337,7 +337,7 @@ public class ToyTests
 	}
 
 	[Fact]
-	public void G7_WidgetsTurnBothWays()
+	public void WidgetsTurnBothWays()
 	{
 		Scene.New();
 		string[] tags = { "EyeLeft", "Mouth", "EyeRight", "Plate", "Fork" };
@@ -376,7 +376,7 @@ public class ToyTests
 	}
 
 	[Fact]
-	public void G8_TurnAndKeepPlace()
+	public void TurnAndKeepPlace()
 	{
 		Scene.New();
 		GameObject target = On(Make("Target", -3, 1));
@@ -410,7 +410,7 @@ public class ToyTests
 	}
 
 	[Fact]
-	public void G8_EnableDisableDestroy()
+	public void EnableDisableDestroy()
 	{
 		Scene.New();
 		GameObject bomb = Make("Bomb", 0, 0, typeof(SelfDestruction)), timer = Make("Timer", 0, 0, typeof(SelfDestruction)), dud = Make("Dud", 0, 0, typeof(SelfDestruction));
@@ -456,7 +456,7 @@ public class ToyTests
 	}
 
 	[Fact]
-	public void G8_GesturesAndLayers()
+	public void GesturesAndLayers()
 	{
 		Scene.New();
 		GameObject crate = Toy("Crate", 0, 0, typeof(SimplePanGesture), typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(DragAndDropOnFrontLayer), typeof(KinematicGesture));
@@ -502,7 +502,7 @@ public class ToyTests
 	}
 
 	[Fact]
-	public void G8_MaterialAndFpsDisplay()
+	public void MaterialAndFpsDisplay()
 	{
 		Scene.New();
 		GameObject hole = Make("Hole", 0, 0, typeof(SpriteRenderer), typeof(UpdateHole2));

@@ -31,7 +31,7 @@ static class Program
 		}
 	}
 
-	static GameObject Camera(string name, GameObject parent)
+	static GameObject MakeCamera(string name, GameObject parent)
 	{
 		GameObject cam = Make(name, parent, typeof(Camera), typeof(CameraFade), typeof(AudioListener));
 		cam.tag = "MainCamera";
@@ -115,7 +115,7 @@ static class Program
 	static GameObject BuildLevel()
 	{
 		GameObject level = Make("Level", null);
-		Camera("Main Camera", level);
+		MakeCamera("Main Camera", level);
 		GameObject blocks = Make("Blocks", level);
 		blocks.SetActive(true);
 		GameObject background = Make("Background", level);
@@ -143,7 +143,7 @@ static class Program
 		Host.RegisterLevel("Scene1", () => level = BuildLevel());
 
 		GameObject menu = Make("Menu", null);
-		GameObject menuCamera = Camera("Menu Camera", menu);
+		GameObject menuCamera = MakeCamera("Menu Camera", menu);
 		GameObject holder = Make("Buttons", menu, typeof(AutoEnable));
 		GameObject buttons = Make("Boutons", holder);
 		buttons.SetActive(true);
@@ -166,9 +166,9 @@ static class Program
 		menu.SetActive(true);
 
 		Host.RunSeconds(5);
-		BlockManager blocks = level.GetComponentsInChildren<BlockManager>(true)[0];
+		BlockManager blockManager = level.GetComponentsInChildren<BlockManager>(true)[0];
 		Console.WriteLine("Levels loaded: " + string.Join(", ", Host.LoadedLevels));
-		foreach (GameObject block in blocks.mInstances)
+		foreach (GameObject block in blockManager.mInstances)
 			Console.WriteLine("Block " + block.name + " placed at x = " + block.transform.position.x);
 		Console.WriteLine("Level shown after setup: " + level.activeSelf);
 
@@ -178,7 +178,7 @@ static class Program
 		Host.Run(2);
 		Host.Lift();
 		Host.RunSeconds(3);
-		Console.WriteLine("Level shown: " + level.activeSelf + ", menu shown: " + menu.activeSelf + ", camera: " + UnityEngine.Camera.main.name);
+		Console.WriteLine("Level shown: " + level.activeSelf + ", menu shown: " + menu.activeSelf + ", camera: " + Camera.main.name);
 
 		Console.WriteLine("Pan to the left across the screen");
 		for (int x = 1000; x >= 400; x -= 60)
@@ -188,12 +188,12 @@ static class Program
 		}
 		Host.Lift();
 		Host.RunSeconds(2);
-		Console.WriteLine("Camera x: " + UnityEngine.Camera.main.transform.position.x.ToString("F2") + ", current block: " + blocks.GetCurrentBlockID());
+		Console.WriteLine("Camera x: " + Camera.main.transform.position.x.ToString("F2") + ", current block: " + blockManager.GetCurrentBlockID());
 
 		GameObject rabbit = GameObject.Find("Lapin");
 		GameObject apple = GameObject.Find("Apple");
 		Console.WriteLine("Drop the apple on the rabbit");
-		Camera cam = UnityEngine.Camera.main;
+		Camera cam = Camera.main;
 		Vector2 from = cam.WorldToScreenPoint(apple.transform.position), to = cam.WorldToScreenPoint(rabbit.transform.position);
 		for (int i = 0; i <= 10; i++)
 		{
