@@ -122,7 +122,7 @@ namespace UnityEngine
 		}
 		static bool Alive(Collider2D c) { return c != null && c.enabled && c.gameObject.live; }
 		/// <summary>As Box2D in Unity: two bodies, one of them not kinematic (none against static).</summary>
-		static bool Moving(Collider2D a, Collider2D b)
+		static bool CanTouch(Collider2D a, Collider2D b)
 		{
 			Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
 			return ra != rb && ((ra != null && !ra.isKinematic) || (rb != null && !rb.isKinematic));
@@ -137,11 +137,11 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider2D a = all[i], b = all[j];
-					if (a.gameObject == b.gameObject || !Moving(a, b)) continue;
+					if (a.gameObject == b.gameObject || !CanTouch(a, b)) continue;
 					if (Overlap(a.bounds, b.bounds)) now.Add(new KeyValuePair<Collider2D, Collider2D>(a, b));
 				}
 			foreach (var p in pairs.ToArray())
-				if (!Alive(p.Key) || !Alive(p.Value) || !Moving(p.Key, p.Value)) pairs.Remove(p);
+				if (!Alive(p.Key) || !Alive(p.Value) || !CanTouch(p.Key, p.Value)) pairs.Remove(p);
 				else if (!now.Contains(p))
 				{
 					pairs.Remove(p);
