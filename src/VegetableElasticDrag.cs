@@ -223,7 +223,7 @@ public class VegetableElasticDrag : ExtendedTouchable
 
             GetComponent<Transformer2D>().enabled = true;
 
-            Transform pos = gameObject.transform.FindChild("Follow");
+            Transform follow = gameObject.transform.FindChild("Follow");
 
             pOrder.putInFirstPlanOnDrag = true;
             pOrder.Order();
@@ -231,8 +231,8 @@ public class VegetableElasticDrag : ExtendedTouchable
             if (pDrag)
                 pDrag.enabled = true;
 
-            if (pos != null)
-                pos.gameObject.SetActive(true);
+            if (follow != null)
+                follow.gameObject.SetActive(true);
 
             step = EStep.End;
             CheckRangement();
