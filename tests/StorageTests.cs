@@ -308,7 +308,8 @@ public class StorageTests
 		Scene.Set(poper, "delayFromSeedToVegetableWithWater", 1f);
 		Scene.Set(poper, "vegetableLayer", "ObjectOutside");
 		Scene.Set(poper, "disableAfterPop", new GameObject[0]);
-		return On(p).GetComponent<VegetablePoper>();
+		On(p);
+		return poper;
 	}
 
 	/// <summary>Waits out the 2 s before a vegetable listens, then pulls it 3 units up and lets go.</summary>
